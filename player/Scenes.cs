@@ -83,7 +83,7 @@ public static class Scenes
     /// <summary>The tile coordinate MapGeneration names cell (row k, column c) with.</summary>
     public static int CellH(int k, int c) => c + 30 - (k + 1) / 2;
 
-    static void GameScene()
+    public static void GameScene()
     {
         var map = new GameObject("MapGenerator");
         map.AddComponent<NetworkView>();

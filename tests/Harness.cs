@@ -72,7 +72,7 @@ public sealed class Peer : IDisposable
     /// <summary>Clicks a GUI control drawn in the last frame (GUI y runs from the top).</summary>
     public void ClickGui(Func<GUIControl, bool> which)
     {
-        Rect r = Get(() => World.GuiControls.Last(which).rect);
+        Rect r = Get(() => World.GuiControls.First(which).rect);
         Click(r.x + r.width / 2, Get(() => Screen.height) - (r.y + r.height / 2));
     }
 
@@ -149,8 +149,11 @@ public sealed class Match : IDisposable
 {
     public readonly Peer Host = new Peer(), Join = new Peer();
 
-    public Match()
+    /// <param name="setup">Runs on each peer before it enters the game.</param>
+    public Match(Action<Peer> setup = null)
     {
+        setup?.Invoke(Host);
+        setup?.Invoke(Join);
         int port = Peer.FreePort();
         Host.EnterGame(true, port);
         Host.Step();

@@ -20,12 +20,13 @@ namespace UnityEngine
         public GUIContent(Texture image) { this.image = image; }
     }
 
-    /// <summary>One control drawn in a frame, in screen coordinates (y from the top); not part of
-    /// Unity's API.</summary>
+    /// <summary>One control drawn in a frame: its visible part in screen coordinates (y from the
+    /// top), its text (a slider's value), style and GUI.color. Not part of Unity's API.</summary>
     public struct GUIControl
     {
         public string kind, text, style;
         public Rect rect;
+        public Color color;
         public override string ToString() => $"{kind} '{text}' [{style}] {rect}";
     }
 
@@ -68,8 +69,10 @@ namespace UnityEngine
         public static void BeginGroup(Rect position, string text, GUIStyle style) => S.BeginArea(position, Vector2.zero, style);
         public static void EndGroup() => S.EndArea();
 
+        /// <summary>The mouse wheel over the view scrolls it, 100 pixels per unit of the axis.</summary>
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
         {
+            scrollPosition = S.Scroll(position, scrollPosition, viewRect);
             S.BeginArea(position, scrollPosition, null);
             return scrollPosition;
         }
@@ -125,7 +128,9 @@ namespace UnityEngine
             {
                 Rect r = ToScreen(position);
                 inside = Inside(r);
-                records.Add(new GUIControl { kind = kind, rect = r, text = content?.text ?? string.Empty, style = style?.name ?? string.Empty });
+                float x0 = Mathf.Max(clip.xMin, r.xMin), y0 = Mathf.Max(clip.yMin, r.yMin);
+                var visible = new Rect(x0, y0, Mathf.Max(0, Mathf.Min(clip.xMax, r.xMax) - x0), Mathf.Max(0, Mathf.Min(clip.yMax, r.yMax) - y0));
+                records.Add(new GUIControl { kind = kind, rect = visible, text = content?.text ?? string.Empty, style = style?.name ?? string.Empty, color = color });
                 if (inside && !string.IsNullOrEmpty(content?.tooltip)) tooltip = content.tooltip;
                 return r;
             }
@@ -149,26 +154,37 @@ namespace UnityEngine
             {
                 string id = owner + ":" + counter++;
                 text = text ?? string.Empty;
-                Place(kind, position, new GUIContent(text), style, out bool inside);
-                if (inside && world.Input.down[0] && !clickUsed)
+                if (Inside(ToScreen(position)) && world.Input.down[0] && !clickUsed)
                 {
                     clickUsed = focusTaken = true;
                     focus = id;
                 }
-                if (focus != id) return text;
-                if (world.Input.keysDown.Contains(KeyCode.Backspace) && text.Length > 0) text = text.Substring(0, text.Length - 1);
-                foreach (char ch in world.Input.typed)
-                    if (maxLength < 0 || text.Length < maxLength) text += ch;
-                world.Input.typed = string.Empty;
+                if (focus == id)
+                {
+                    if (world.Input.keysDown.Contains(KeyCode.Backspace) && text.Length > 0) text = text.Substring(0, text.Length - 1);
+                    foreach (char ch in world.Input.typed)
+                        if (maxLength < 0 || text.Length < maxLength) text += ch;
+                    world.Input.typed = string.Empty;
+                }
+                Place(kind, position, new GUIContent(text), style, out _);
                 return text;
             }
 
             /// <summary>While the button is held inside, the value follows the pointer's x.</summary>
             internal float Slider(Rect position, float value, float left, float right)
             {
-                Rect r = Place("Slider", position, null, null, out bool inside);
+                Rect r = ToScreen(position);
+                Place("Slider", position, new GUIContent(value.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture)), null, out bool inside);
                 if (!inside || !world.Input.held[0]) return value;
                 return left + (right - left) * Mathf.Clamp01((Pointer.x - r.x) / r.width);
+            }
+
+            internal Vector2 Scroll(Rect position, Vector2 scroll, Rect view)
+            {
+                float wheel = Input.GetAxis("Mouse ScrollWheel");
+                if (wheel == 0 || !Inside(ToScreen(position))) return scroll;
+                scroll.y = Mathf.Clamp(scroll.y - wheel * 100, 0, Mathf.Max(0, view.height - position.height));
+                return scroll;
             }
 
             internal void BeginArea(Rect position, Vector2 scroll, GUIStyle style)
