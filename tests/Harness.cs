@@ -89,6 +89,23 @@ public sealed class Peer : IDisposable
         throw new TimeoutException("condition not reached");
     }
 
+    /// <summary>Where the main camera shows a world point, in pixels from the bottom left.</summary>
+    public Vector2 ScreenOf(Vector3 world) => Get(() =>
+    {
+        Camera cam = Camera.main;
+        Vector3 local = Quaternion.Inverse(cam.transform.rotation) * (world - cam.transform.position);
+        Rect r = cam.pixelRect;
+        float tan = (float)Math.Tan(cam.fieldOfView * Math.PI / 360);
+        return new Vector2(r.x + (local.x / local.z / (tan * r.width / r.height) + 1) / 2 * r.width,
+                           r.y + (local.y / local.z / tan + 1) / 2 * r.height);
+    });
+
+    public void ClickAt(Vector3 world, int button = 0) { Vector2 s = ScreenOf(world); Click(s.x, s.y, button); }
+    public void HoverAt(Vector3 world) { Vector2 s = ScreenOf(world); Hover(s.x, s.y); }
+
+    /// <summary>The world position of tile "k h" (its collider's centre).</summary>
+    public Vector3 TileAt(int k, int h) => Get(() => GameObject.Find(k + " " + h).transform.GetChild(0).position);
+
     public void Dispose()
     {
         Run(() => World.Shutdown());

@@ -1,0 +1,232 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("network")]
+public class PlayTests
+{
+    static TileInfo Info(int k, int h) => GameObject.Find(k + " " + h).transform.GetChild(0).GetComponent<TileInfo>();
+    static GameObject[] Units(string tag) => GameObject.FindGameObjectsWithTag(tag);
+    static UnitBaseClass At(string tag, int k, int h) =>
+        Units(tag).Select(u => u.GetComponent<UnitBaseClass>()).Single(u => u.locationX == k && u.locationY == h);
+    static Vector3 Body(UnitBaseClass u) => u.transform.position + Vector3.up;
+    static readonly Color Yellow = new Color(Color.yellow.r, Color.yellow.g, Color.yellow.b, 0.5f);
+
+    [Fact]
+    public void SelectMoveAndDeselect()
+    {
+        using var m = new Match();
+        Peer h = m.Host;
+        UnitBaseClass unit = h.Get(() => At("PlayerOne", 55, 5));
+        h.ClickAt(h.Get(() => Body(unit)));
+        h.Run(() =>
+        {
+            Assert.True(unit.GetSelected());
+            Assert.Equal(0.0005f, unit.transform.FindChild("0Scavenger").renderer.materials[1].GetFloat("_Outline"));
+            var grid = GameObject.Find("MapGenerator").GetComponent<MapGeneration>().hexGridV2.Cast<GameObject>()
+                .Where(t => t != null).Select(t => t.transform.GetChild(0).GetComponent<TileInfo>()).Where(t => t.movement).ToList();
+            Assert.Equal(8, grid.Max(t => t.movementAway));
+            Assert.All(grid, t => Assert.True(t.activeTile && t.occupied == null));
+            Assert.Equal(2, Info(55, 7).movementAway);
+        });
+        Assert.True(h.Drawn(c => c.style == "ScavengeBtn"));
+
+        h.ClickAt(h.TileAt(55, 7));
+        Assert.Equal(6, h.Get(() => unit.GetCurrentStamina()));
+        m.Until(() => h.Get(() => !unit.isMoving));
+        h.Run(() =>
+        {
+            Assert.InRange(Vector3.Distance(unit.transform.position, GameObject.Find("55 7").transform.GetChild(0).position), 0, 0.1f);
+            Assert.True(Info(55, 11).visible);
+        });
+        m.Both(5);
+        foreach (Peer p in new[] { m.Host, m.Join })
+            p.Run(() =>
+            {
+                Assert.Null(Info(55, 5).occupied);
+                Assert.Same(At("PlayerOne", 55, 7).gameObject, Info(55, 7).occupied);
+            });
+
+        h.ClickAt(h.TileAt(55, 16));
+        Assert.Equal((55, 7, false), h.Get(() => (unit.locationX, unit.locationY, unit.isMoving)));
+        h.ClickAt(h.TileAt(55, 9), 1);
+        Assert.False(h.Get(() => unit.GetSelected()));
+        Assert.False(h.Drawn(c => c.style == "ScavengeBtn"));
+
+        h.Key(KeyCode.Alpha1);
+        UnitBaseClass first = h.Get(() => GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers[0].GetComponent<UnitBaseClass>());
+        h.Run(() =>
+        {
+            Assert.True(first.GetSelected());
+            Assert.Equal(new Vector3(first.transform.position.x, 21.9f, first.transform.position.z + 1), GameObject.Find("CameraRig").transform.position);
+        });
+        h.ClickGui(c => c.kind == "Button" && c.style == "Scavenger(Clone)" && c.rect.x > 300);
+        h.Run(() => Assert.True(!first.GetSelected() && GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers.Skip(1).Any(u => u.GetComponent<UnitBaseClass>().GetSelected())));
+    }
+
+    [Fact]
+    public void HoverLightsTilesAndHidesWalls()
+    {
+        using var m = new Match();
+        Peer h = m.Host;
+        h.HoverAt(h.TileAt(55, 9));
+        Assert.Equal(Yellow, h.Get(() => Info(55, 9).renderer.material.color));
+        h.HoverAt(h.TileAt(55, 11));
+        h.Run(() =>
+        {
+            Assert.NotEqual(Yellow, Info(55, 9).renderer.material.color);
+            Assert.Equal(Yellow, Info(55, 11).renderer.material.color);
+        });
+        GameObject walls = h.Get(() => GameObject.FindGameObjectsWithTag("Building").Single(b => b.transform.position == Scenes.CellPosition(52, 2)).transform.FindChild("Walls").gameObject);
+        h.HoverAt(h.Get(() => walls.transform.position + Vector3.up * 2));
+        Assert.False(h.Get(() => walls.renderer.enabled));
+        h.HoverAt(h.TileAt(55, 11));
+        Assert.True(h.Get(() => walls.renderer.enabled));
+    }
+
+    static UnitBaseClass Member(int i) => GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers[i].GetComponent<UnitBaseClass>();
+    static AudioClip Playing(UnitBaseClass u) => u.audio.isPlaying ? u.audio.clip : null;
+
+    [Fact]
+    public void AttackHitsMissesAndKills()
+    {
+        using var m = new Match();
+        Peer h = m.Host, j = m.Join;
+        GameObject survivor = h.Get(() => GameObject.FindGameObjectsWithTag("Survivor").Single(s => s.GetComponent<SurvivorScript>().locationX == 53 && s.GetComponent<SurvivorScript>().locationY == 5));
+        h.Key(KeyCode.Alpha1);
+        h.HoverAt(h.Get(() => survivor.transform.position + Vector3.up));
+        Assert.True(h.Get(() => Info(53, 5).attack));
+        h.ClickAt(h.Get(() => survivor.transform.position + Vector3.up));
+        m.Both(3);
+        Assert.True(h.Get(() => survivor == null));
+        Assert.Empty(j.Get(() => GameObject.FindGameObjectsWithTag("Survivor").Where(s => s.GetComponent<SurvivorScript>().locationX == 53 && s.GetComponent<SurvivorScript>().locationY == 5)));
+
+        UnitBaseClass a = h.Get(() => Member(1));
+        h.Run(() => a.Spawn(5, 68));
+        m.Both(3);
+        h.Key(KeyCode.Alpha2);
+        UnitBaseClass enemy = h.Get(() => At("PlayerTwo", 5, 69));
+        h.HoverAt(h.Get(() => Body(enemy)));
+        h.Run(() =>
+        {
+            Assert.True(a.GetAttackGrid() && Info(5, 69).attack && !Info(5, 67).movement);
+            Transform chance = enemy.transform.FindChild("HitChance");
+            Assert.Equal("90%", chance.GetComponent<TextMesh>().text);
+            Assert.True(chance.renderer.enabled);
+        });
+        h.HoverAt(h.TileAt(5, 66));
+        h.Run(() => Assert.True(!Info(5, 69).attack && Info(5, 67).movement && !enemy.transform.FindChild("HitChance").renderer.enabled));
+
+        h.ClickAt(h.Get(() => Body(enemy)));
+        m.Both(3);
+        Assert.Equal(3, h.Get(() => a.GetCurrentStamina()));
+        foreach (Peer p in new[] { h, j })
+            p.Run(() =>
+            {
+                Assert.Equal(6, At("PlayerTwo", 5, 69).GetCurrentHealth());
+                Assert.NotNull(GameObject.Find("Hit(Clone)"));
+            });
+        h.ClickAt(h.Get(() => Body(enemy)));
+        h.Run(() => Assert.Equal(a.audioNotEnoughStamina, Playing(a)));
+        Assert.Equal(6, j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth()));
+
+        h.Run(() => enemy.Damaged(6));
+        m.Both(3);
+        j.Run(() =>
+        {
+            Assert.Equal(2, GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers.Count);
+            Assert.Equal(2, GameObject.Find("Main Camera").GetComponent<SkinScript>().memberList.Count);
+            Assert.Null(Info(5, 69).occupied);
+            Assert.Equal(2, Units("PlayerTwo").Length);
+        });
+        h.Run(() => Assert.True(enemy.tag == "Untagged" && !enemy.collider.enabled && Info(5, 69).occupied == null));
+
+        UnitBaseClass hotShot = h.Get(() =>
+        {
+            var go = (GameObject)Network.Instantiate(Resources.Load("HotShot"), Vector3.zero, Quaternion.identity, 0);
+            UnitBaseClass u = go.GetComponent<UnitBaseClass>();
+            u.SetTeam();
+            u.Spawn(14, 65);
+            GameObject.Find("MapGenerator").GetComponent<UnitList>().AddMember(go);
+            return u;
+        });
+        m.Until(() => h.Get(() => hotShot.GetCurrentStamina() >= 7), 2000);
+        h.Key(KeyCode.Alpha4);
+        UnitBaseClass far = h.Get(() => At("PlayerTwo", 6, 69));
+        h.HoverAt(h.Get(() => Body(far)));
+        Assert.Equal("30%", h.Get(() => far.transform.FindChild("HitChance").GetComponent<TextMesh>().text));
+        h.ClickAt(h.Get(() => Body(far)));
+        m.Both(3);
+        h.Run(() => Assert.Equal(hotShot.audioMiss, Playing(hotShot)));
+        foreach (Peer p in new[] { h, j })
+            p.Run(() =>
+            {
+                Assert.Equal(8, At("PlayerTwo", 6, 69).GetCurrentHealth());
+                Assert.NotNull(GameObject.Find("Miss(Clone)"));
+            });
+    }
+
+    static WinningConditions Result() => GameObject.Find("MapGenerator").GetComponent<WinningConditions>();
+
+    static void AssertEnded(Peer winner, Peer loser)
+    {
+        foreach (var (p, won) in new[] { (winner, true), (loser, false) })
+        {
+            p.Run(() => Assert.True(Result().isGameOver() && Result().DidWin() == won && Time.timeScale == 0));
+            Assert.True(p.Drawn(c => c.style == (won ? "Winner" : "Looser")));
+        }
+    }
+
+    [Fact]
+    public void LosingAllUnitsEndsTheGameAndContinueReturnsToTheMenu()
+    {
+        using var m = new Match();
+        // The damage message that a hit sends to the unit's owner.
+        m.Host.Run(() => { foreach (GameObject u in Units("PlayerTwo")) u.networkView.RPC("NetworkDamaged", RPCMode.OthersBuffered, 8); });
+        m.Both(5);
+        AssertEnded(m.Host, m.Join);
+        foreach (Peer p in new[] { m.Host, m.Join })
+        {
+            p.ClickGui(c => c.text == "Continue");
+            p.Run(() => Assert.True(Application.loadedLevel == 0 && Network.peerType == NetworkPeerType.Disconnected && Time.timeScale == 1));
+        }
+    }
+
+    [Fact]
+    public void AnEnemyHoldingTheBaseForFiveCyclesMakesItFall()
+    {
+        using var m = new Match();
+        m.Host.Run(() =>
+        {
+            foreach (var (u, i) in Units("PlayerOne").Select((g, i) => (g.GetComponent<UnitBaseClass>(), i))) u.Spawn(40, 20 + i);
+        });
+        m.Join.Run(() => Member(0).Spawn(56, 7));
+        m.Until(() => m.Host.Get(() => GameObject.FindGameObjectWithTag("PlayerOneBase").GetComponent<HomeBaseScript>().isDying()));
+        m.Both(200);
+        Rect bar = m.Host.Get(() => m.Host.World.GuiControls.Single(c => c.style == "Base").rect);
+        Assert.InRange(bar.width, 1, 1024 * 0.20876826f - 1);
+        m.Until(() => m.Host.Get(() => Result().isGameOver()), 1200);
+        m.Both(3);
+        AssertEnded(m.Join, m.Host);
+        Assert.InRange(m.Host.Get(() => Time.time), 15, 19);
+    }
+
+    [Fact]
+    public void ForfeitingLosesAndLeavingLetsTheOtherWin()
+    {
+        using (var m = new Match())
+        {
+            m.Join.Key(KeyCode.Escape);
+            m.Join.ClickGui(c => c.text == "Forfeit");
+            m.Both(3);
+            AssertEnded(m.Host, m.Join);
+        }
+        using (var m = new Match())
+        {
+            m.Join.Run(() => m.Join.World.Shutdown());
+            m.Until(() => m.Host.Get(() => Result().isGameOver()), 200);
+            m.Host.Run(() => Assert.True(Result().DidWin()));
+        }
+    }
+}
