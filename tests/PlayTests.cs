@@ -229,4 +229,79 @@ public class PlayTests
             m.Host.Run(() => Assert.True(Result().DidWin()));
         }
     }
+
+    static string Shown(Peer p, string style) => p.Get(() => p.World.GuiControls.First(c => c.style == style).text);
+
+    [Fact]
+    public void HudShowsResourcesClockPortraitsOptionsAndFollowsTheMiniMap()
+    {
+        using var m = new Match();
+        Peer h = m.Host;
+        Assert.Equal(("100", "5000", "3 / 10", "1"), (Shown(h, "Food"), Shown(h, "Scrap"), Shown(h, "Population"), Shown(h, "ToolBox")));
+        h.Run(() => GameObject.Find("MapGenerator").GetComponent<ResourcesScript>().AddFood(5));
+        h.Step(2);
+        float y1 = h.Get(() => h.World.GuiControls.Single(c => c.text == "+5").rect.y);
+        h.Step(100);
+        Assert.True(h.Get(() => h.World.GuiControls.Single(c => c.text == "+5").rect.y) < y1 - 20);
+        h.Step(120);
+        Assert.False(h.Drawn(c => c.text == "+5"));
+        Assert.Equal("105", Shown(h, "Food"));
+        string clock = Shown(h, "Time");
+        h.Step(50);
+        Assert.Equal(int.Parse(clock.Substring(3)) + 1, int.Parse(Shown(h, "Time").Substring(3)));
+
+        Assert.Equal(3, h.Get(() => h.World.GuiControls.Count(c => c.kind == "Button" && c.style == "Scavenger(Clone)")));
+        Assert.Equal(3, h.Get(() => h.World.GuiControls.Count(c => c.style == "HealthText" && c.text == "8 / 8")));
+        Assert.Equal(17, h.Get(() => h.World.GuiControls.Count(c => c.style == "BlankPortriat")));
+        h.Key(KeyCode.Escape);
+        Assert.True(h.Drawn(c => c.kind == "Group" && c.style == "Options"));
+        Assert.Equal(3, h.Get(() => h.World.GuiControls.Count(c => c.kind == "Slider")));
+        Assert.True(h.Drawn(c => c.text == "Forfeit") && h.Drawn(c => c.text == "Full Screen"));
+        Rect slider = h.Get(() => h.World.GuiControls.First(c => c.kind == "Slider").rect);
+        h.Click(slider.x + slider.width / 2, 768 - slider.y - slider.height / 2);
+        Assert.Equal("50", h.Get(() => h.World.GuiControls.First(c => c.kind == "Slider").text));
+        h.ClickGui(c => c.kind == "Button" && c.style == "SmallButtons1" && c.rect.width < 30);
+        Assert.True(h.Get(() => Screen.fullScreen));
+        h.ClickGui(c => c.text == "1024 x 768");
+        h.Step(60);
+        h.ClickGui(c => c.text == "1280 x 800");
+        Assert.Equal((1280, 800), h.Get(() => (Screen.width, Screen.height)));
+        h.Key(KeyCode.Escape);
+        Assert.False(h.Drawn(c => c.text == "Forfeit"));
+
+        h.Run(() =>
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                var go = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), Vector3.zero, Quaternion.identity, 0);
+                go.GetComponent<UnitBaseClass>().SetTeam();
+                go.GetComponent<UnitBaseClass>().Spawn(48, 10 + i);
+                GameObject.Find("MapGenerator").GetComponent<UnitList>().AddMember(go);
+            }
+        });
+        h.Step();
+        var rows = h.Get(() => h.World.GuiControls.Where(c => c.kind == "Button" && c.style == "Scavenger(Clone)").Select(c => c.rect.y).Distinct().Count());
+        Assert.Equal(2, rows);
+
+        float Panel() => h.Get(() => h.World.GuiControls.First(c => c.style == "Portriats").rect.y);
+        float up = Panel();
+        h.ClickGui(c => c.style == "PortriatsEnabled");
+        h.Step(30);
+        int height = h.Get(() => Screen.height);
+        Assert.Equal(height * 0.9039855f, Panel(), 1);
+        h.ClickGui(c => c.style == "PortriatsDisabled");
+        h.Step(30);
+        Assert.Equal(height - height * 0.28442028f, Panel(), 1);
+        Assert.True(Panel() < up);
+
+        Rect mini = h.Get(() => GameObject.Find("MiniMapCamera").camera.pixelRect);
+        h.Click(mini.x + mini.width / 2, mini.y + mini.height / 2);
+        h.Run(() =>
+        {
+            Vector3 rig = GameObject.Find("CameraRig").transform.position;
+            Assert.Equal(33.75f, rig.x, 1);
+            Assert.Equal(21.9f, rig.y, 3);
+            Assert.Equal(50, rig.z, 1);
+        });
+    }
 }

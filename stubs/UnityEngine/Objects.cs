@@ -195,6 +195,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
+        internal World.Handler[] phases;
 
         public void Invoke(string methodName, float time) => gameObject.world.AddInvoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
@@ -204,11 +205,36 @@ namespace UnityEngine
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
+        Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
-        public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
+        Vector3 localScl = Vector3.one;
+        // The world pose, kept until this transform or one above it changes.
+        bool worldValid;
+        Vector3 worldPos, worldScale;
+        Quaternion worldRot;
 
-        public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
+        public Vector3 localPosition { get => localPos; set { localPos = value; Invalidate(); } }
+        public Quaternion localRotation { get => localRot; set { localRot = value.Normalized(); Invalidate(); } }
+        public Vector3 localScale { get => localScl; set { localScl = value; Invalidate(); } }
+
+        void Invalidate()
+        {
+            worldValid = false;
+            foreach (Transform child in children) if (child.worldValid) child.Invalidate();
+        }
+
+        void Refresh()
+        {
+            if (worldValid) return;
+            if (parentTransform == null) { worldPos = localPos; worldRot = localRot; worldScale = localScl; }
+            else
+            {
+                worldRot = parentTransform.rotation * localRot;
+                worldScale = Vector3.Scale(parentTransform.lossyScale, localScl);
+                worldPos = parentTransform.TransformPoint(localPos);
+            }
+            worldValid = true;
+        }
 
         public Transform parent
         {
@@ -219,11 +245,12 @@ namespace UnityEngine
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
+                Invalidate();
                 position = pos; rotation = rot;
             }
         }
 
-        internal void DetachFromParent() { parentTransform?.children.Remove(this); parentTransform = null; }
+        internal void DetachFromParent() { parentTransform?.children.Remove(this); parentTransform = null; Invalidate(); }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
@@ -238,18 +265,17 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public Vector3 lossyScale =>
-            parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        public Vector3 lossyScale { get { Refresh(); return worldScale; } }
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);
+            get { Refresh(); return worldPos; }
             set => localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => parentTransform == null ? localRot : parentTransform.rotation * localRot;
+            get { Refresh(); return worldRot; }
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value.Normalized();
         }
 
@@ -291,7 +317,7 @@ namespace UnityEngine
         internal override void CopyTo(Component copy, Func<object, object> remap)
         {
             var t = (Transform)copy;
-            t.localPosition = localPosition; t.localRot = localRot; t.localScale = localScale;
+            t.localPosition = localPosition; t.localRotation = localRot; t.localScale = localScale;
         }
     }
 

@@ -107,22 +107,18 @@ namespace UnityEngine
         {
             Vector3 c = WorldCenter, h = Half;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            float[] o = { ray.origin.x - c.x, ray.origin.y - c.y, ray.origin.z - c.z };
-            float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
-            float[] e = { h.x, h.y, h.z };
-            for (int i = 0; i < 3; i++)
+            bool Slab(float o, float d, float e)
             {
-                if (Math.Abs(d[i]) < 1e-9f)
-                {
-                    if (Math.Abs(o[i]) > e[i]) { distance = 0; return false; }
-                    continue;
-                }
-                float t1 = (-e[i] - o[i]) / d[i], t2 = (e[i] - o[i]) / d[i];
+                if (Math.Abs(d) < 1e-9f) return Math.Abs(o) <= e;
+                float t1 = (-e - o) / d, t2 = (e - o) / d;
                 tmin = Math.Max(tmin, Math.Min(t1, t2));
                 tmax = Math.Min(tmax, Math.Max(t1, t2));
+                return true;
             }
+            bool crosses = Slab(ray.origin.x - c.x, ray.direction.x, h.x) && Slab(ray.origin.y - c.y, ray.direction.y, h.y) &&
+                           Slab(ray.origin.z - c.z, ray.direction.z, h.z);
             distance = tmin;
-            return tmax >= tmin && tmin >= 0;
+            return crosses && tmax >= tmin && tmin >= 0;
         }
 
         internal override Vector3 Closest(Vector3 p)
@@ -159,8 +155,8 @@ namespace UnityEngine
             var hits = new List<RaycastHit>();
             foreach (Collider c in World.Current.colliders)
             {
-                if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (c.Intersect(ray, out float d) && d <= maxDistance)
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.Intersect(ray, out float d) && d <= maxDistance && c.Live)
                     hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -205,14 +201,15 @@ namespace UnityEngine
             /// <summary>Pairs that overlap, where one side has a rigidbody and one is a trigger.</summary>
             internal void RunTriggers(World w)
             {
-                var live = w.colliders.FindAll(c => c.Live);
-                var triggers = live.FindAll(c => c.isTrigger);
+                var triggers = w.colliders.FindAll(c => c.isTrigger && c.Live);
+                var bodies = new List<(Collider, Rigidbody)>();
+                foreach (Rigidbody r in w.rigidbodies)
+                    if (!r.IsDead && r.gameObject.activeInHierarchy)
+                        foreach (Collider c in r.gameObject.GetComponents<Collider>()) if (c.Live) bodies.Add((c, r));
                 var now = new HashSet<(Collider, Collider)>();
-                foreach (Collider body in live)
+                foreach (var (body, rb) in bodies)
                 {
-                    Rigidbody rb = body.attachedRigidbody;
-                    if (rb == null) continue;
-                    foreach (Collider other in body.isTrigger ? live : triggers)
+                    foreach (Collider other in body.isTrigger ? w.colliders.FindAll(c => c.Live) : triggers)
                     {
                         if (other == body || other.attachedRigidbody == rb || !Overlap(body, other)) continue;
                         now.Add(body.instanceId < other.instanceId ? (body, other) : (other, body));
