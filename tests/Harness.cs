@@ -203,3 +203,30 @@ public sealed class Match : IDisposable
 
     public void Dispose() { Host.Dispose(); Join.Dispose(); }
 }
+
+/// <summary>Lookups into a peer's scene, for use on that peer's thread.</summary>
+public static class Game
+{
+    public static TileInfo Info(int k, int h) => GameObject.Find(k + " " + h).transform.GetChild(0).GetComponent<TileInfo>();
+    public static GameObject[] Units(string tag) => GameObject.FindGameObjectsWithTag(tag);
+    public static UnitBaseClass At(string tag, int k, int h) =>
+        Units(tag).Select(u => u.GetComponent<UnitBaseClass>()).Single(u => u.locationX == k && u.locationY == h);
+    public static (int, int) Where(GameObject unit) => (unit.GetComponent<UnitBaseClass>().locationX, unit.GetComponent<UnitBaseClass>().locationY);
+    public static Vector3 Body(UnitBaseClass u) => u.transform.position + Vector3.up;
+    public static UnitList Tribe() => GameObject.Find("MapGenerator").GetComponent<UnitList>();
+    public static UnitBaseClass Member(int i) => Tribe().tribeMembers[i].GetComponent<UnitBaseClass>();
+    public static ResourcesScript Stock() => GameObject.Find("MapGenerator").GetComponent<ResourcesScript>();
+    public static AudioClip Playing(UnitBaseClass u) => u.audio.isPlaying ? u.audio.clip : null;
+
+    /// <summary>Makes a unit of this peer's side at a cell, with the calls the game uses when a
+    /// unit is recruited or upgraded.</summary>
+    public static T Make<T>(string prefab, int k, int h) where T : UnitBaseClass
+    {
+        var go = (GameObject)Network.Instantiate(Resources.Load(prefab), Vector3.zero, Quaternion.identity, 0);
+        var unit = go.GetComponent<T>();
+        unit.SetTeam();
+        unit.Spawn(k, h);
+        Tribe().AddMember(go);
+        return unit;
+    }
+}

@@ -3,14 +3,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 [Collection("network")]
 public class MatchTests
 {
-    static GameObject Tile(int k, int h) => GameObject.Find(k + " " + h);
-    static TileInfo Info(int k, int h) => Tile(k, h).transform.GetChild(0).GetComponent<TileInfo>();
-    static GameObject[] Units(string tag) => GameObject.FindGameObjectsWithTag(tag);
-    static (int, int) Where(GameObject unit) => (unit.GetComponent<UnitBaseClass>().locationX, unit.GetComponent<UnitBaseClass>().locationY);
 
     [Fact]
     public void HostAndJoinReachTheSameMapWithTheirUnitsInPlace()

@@ -2,15 +2,11 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 [Collection("network")]
 public class PlayTests
 {
-    static TileInfo Info(int k, int h) => GameObject.Find(k + " " + h).transform.GetChild(0).GetComponent<TileInfo>();
-    static GameObject[] Units(string tag) => GameObject.FindGameObjectsWithTag(tag);
-    static UnitBaseClass At(string tag, int k, int h) =>
-        Units(tag).Select(u => u.GetComponent<UnitBaseClass>()).Single(u => u.locationX == k && u.locationY == h);
-    static Vector3 Body(UnitBaseClass u) => u.transform.position + Vector3.up;
     static readonly Color Yellow = new Color(Color.yellow.r, Color.yellow.g, Color.yellow.b, 0.5f);
 
     [Fact]
@@ -55,14 +51,14 @@ public class PlayTests
         Assert.False(h.Drawn(c => c.style == "ScavengeBtn"));
 
         h.Key(KeyCode.Alpha1);
-        UnitBaseClass first = h.Get(() => GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers[0].GetComponent<UnitBaseClass>());
+        UnitBaseClass first = h.Get(() => Tribe().tribeMembers[0].GetComponent<UnitBaseClass>());
         h.Run(() =>
         {
             Assert.True(first.GetSelected());
             Assert.Equal(new Vector3(first.transform.position.x, 21.9f, first.transform.position.z + 1), GameObject.Find("CameraRig").transform.position);
         });
         h.ClickGui(c => c.kind == "Button" && c.style == "Scavenger(Clone)" && c.rect.x > 300);
-        h.Run(() => Assert.True(!first.GetSelected() && GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers.Skip(1).Any(u => u.GetComponent<UnitBaseClass>().GetSelected())));
+        h.Run(() => Assert.True(!first.GetSelected() && Tribe().tribeMembers.Skip(1).Any(u => u.GetComponent<UnitBaseClass>().GetSelected())));
     }
 
     [Fact]
@@ -85,8 +81,6 @@ public class PlayTests
         Assert.True(h.Get(() => walls.renderer.enabled));
     }
 
-    static UnitBaseClass Member(int i) => GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers[i].GetComponent<UnitBaseClass>();
-    static AudioClip Playing(UnitBaseClass u) => u.audio.isPlaying ? u.audio.clip : null;
 
     [Fact]
     public void AttackHitsMissesAndKills()
@@ -135,22 +129,14 @@ public class PlayTests
         m.Both(3);
         j.Run(() =>
         {
-            Assert.Equal(2, GameObject.Find("MapGenerator").GetComponent<UnitList>().tribeMembers.Count);
+            Assert.Equal(2, Tribe().tribeMembers.Count);
             Assert.Equal(2, GameObject.Find("Main Camera").GetComponent<SkinScript>().memberList.Count);
             Assert.Null(Info(5, 69).occupied);
             Assert.Equal(2, Units("PlayerTwo").Length);
         });
         h.Run(() => Assert.True(enemy.tag == "Untagged" && !enemy.collider.enabled && Info(5, 69).occupied == null));
 
-        UnitBaseClass hotShot = h.Get(() =>
-        {
-            var go = (GameObject)Network.Instantiate(Resources.Load("HotShot"), Vector3.zero, Quaternion.identity, 0);
-            UnitBaseClass u = go.GetComponent<UnitBaseClass>();
-            u.SetTeam();
-            u.Spawn(14, 65);
-            GameObject.Find("MapGenerator").GetComponent<UnitList>().AddMember(go);
-            return u;
-        });
+        UnitBaseClass hotShot = h.Get(() => Make<HeavyRangerClass>("HotShot", 14, 65));
         m.Until(() => h.Get(() => hotShot.GetCurrentStamina() >= 7), 2000);
         h.Key(KeyCode.Alpha4);
         UnitBaseClass far = h.Get(() => At("PlayerTwo", 6, 69));
@@ -238,7 +224,7 @@ public class PlayTests
         using var m = new Match();
         Peer h = m.Host;
         Assert.Equal(("100", "5000", "3 / 10", "1"), (Shown(h, "Food"), Shown(h, "Scrap"), Shown(h, "Population"), Shown(h, "ToolBox")));
-        h.Run(() => GameObject.Find("MapGenerator").GetComponent<ResourcesScript>().AddFood(5));
+        h.Run(() => Stock().AddFood(5));
         h.Step(2);
         float y1 = h.Get(() => h.World.GuiControls.Single(c => c.text == "+5").rect.y);
         h.Step(100);
@@ -269,16 +255,7 @@ public class PlayTests
         h.Key(KeyCode.Escape);
         Assert.False(h.Drawn(c => c.text == "Forfeit"));
 
-        h.Run(() =>
-        {
-            for (int i = 0; i < 8; i++)
-            {
-                var go = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), Vector3.zero, Quaternion.identity, 0);
-                go.GetComponent<UnitBaseClass>().SetTeam();
-                go.GetComponent<UnitBaseClass>().Spawn(48, 10 + i);
-                GameObject.Find("MapGenerator").GetComponent<UnitList>().AddMember(go);
-            }
-        });
+        h.Run(() => { for (int i = 0; i < 8; i++) Make<ScavengerClass>("Scavenger", 48, 10 + i); });
         h.Step();
         var rows = h.Get(() => h.World.GuiControls.Where(c => c.kind == "Button" && c.style == "Scavenger(Clone)").Select(c => c.rect.y).Distinct().Count());
         Assert.Equal(2, rows);
