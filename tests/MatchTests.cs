@@ -42,11 +42,30 @@ public class MatchTests
     }
 
     [Fact]
-    public void JoiningWhereNoGameIsHostedWaitsInLevelOneAndLogsTheFailure()
+    public void HostingOnABusyPortOrJoiningWhereNoGameIsHostedWaitsInLevelOneAndLogsTheFailure()
     {
+        var busy = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        busy.Start();
+        using (var host = new Peer())
+        {
+            host.EnterGame(true, ((System.Net.IPEndPoint)busy.LocalEndpoint).Port);
+            host.Step(3);
+            host.Run(() =>
+            {
+                Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
+                Assert.Contains(host.World.Console, l => l.Contains("Failed to initialize network interface"));
+            });
+        }
+        busy.Stop();
+
         using var p = new Peer();
         p.EnterGame(false, Peer.FreePort());
-        p.Step(30);
+        p.Step();
+        for (int i = 0; i < 200 && p.Get(() => Network.peerType) != NetworkPeerType.Disconnected; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            p.Step();
+        }
         p.Run(() =>
         {
             Assert.Equal(1, Application.loadedLevel);

@@ -134,7 +134,8 @@ public class PlayTests
             Assert.Null(Info(5, 69).occupied);
             Assert.Equal(2, Units("PlayerTwo").Length);
         });
-        h.Run(() => Assert.True(enemy.tag == "Untagged" && !enemy.collider.enabled && Info(5, 69).occupied == null));
+        m.Until(() => h.Get(() => enemy.tag == "Untagged"), 10);
+        h.Run(() => Assert.True(!enemy.collider.enabled && Info(5, 69).occupied == null));
 
         UnitBaseClass hotShot = h.Get(() => Make<HeavyRangerClass>("HotShot", 14, 65));
         m.Until(() => h.Get(() => hotShot.GetCurrentStamina() >= 7), 2000);
