@@ -56,9 +56,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         readonly Color[] pixels;
-        /// <summary>How many times Apply has uploaded the pixels (not part of Unity's API).</summary>
-        public int appliedCount { get; private set; }
-
         public Texture2D(int width, int height)
         {
             this.width = width; this.height = height;
@@ -74,7 +71,8 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) =>
             pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
 
-        public void Apply() => appliedCount++;
+        /// <summary>There is no GPU copy to upload to; GetPixel reads the pixels themselves.</summary>
+        public void Apply() { }
     }
 
     public class GUISkin : Object { }
@@ -82,12 +80,10 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1;
-        public Color color = Color.white;
-        public float range = 10;
         internal override void CopyTo(Component copy, Func<object, object> remap)
         {
             base.CopyTo(copy, remap);
-            var l = (Light)copy; l.intensity = intensity; l.color = color; l.range = range;
+            ((Light)copy).intensity = intensity;
         }
     }
 
@@ -136,7 +132,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 
@@ -144,14 +139,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         internal override void CopyTo(Component copy, Func<object, object> remap)
         {
             base.CopyTo(copy, remap);
-            var a = (AudioSource)copy; a.clip = (AudioClip)remap(clip); a.loop = loop; a.volume = volume;
+            var a = (AudioSource)copy; a.clip = (AudioClip)remap(clip); a.loop = loop;
         }
     }
 

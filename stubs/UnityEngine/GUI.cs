@@ -50,14 +50,11 @@ namespace UnityEngine
         public static bool Button(Rect position, GUIContent content, GUIStyle style) => S.Button(position, content, style, false);
         public static bool RepeatButton(Rect position, string text, GUIStyle style) => S.Button(position, new GUIContent(text), style, true);
 
-        public static void Box(Rect position, string text) => S.Passive("Box", position, new GUIContent(text), null);
         public static void Box(Rect position, string text, GUIStyle style) => S.Passive("Box", position, new GUIContent(text), style);
         public static void Box(Rect position, Texture image, GUIStyle style) => S.Passive("Box", position, new GUIContent(image), style);
         public static void Box(Rect position, GUIContent content, GUIStyle style) => S.Passive("Box", position, content, style);
-        public static void Label(Rect position, string text) => S.Passive("Label", position, new GUIContent(text), null);
         public static void Label(Rect position, string text, GUIStyle style) => S.Passive("Label", position, new GUIContent(text), style);
 
-        public static string TextField(Rect position, string text) => S.Text("TextField", position, text, -1, null);
         public static string TextField(Rect position, string text, GUIStyle style) => S.Text("TextField", position, text, -1, style);
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style) => S.Text("TextField", position, text, maxLength, style);
         public static string TextArea(Rect position, string text, GUIStyle style) => S.Text("TextArea", position, text, -1, style);

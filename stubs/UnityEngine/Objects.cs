@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value ?? string.Empty; }
 
-        public int GetInstanceID() => instanceId;
-
         static bool Alive(Object o) => (object)o != null && !o.IsDead;
 
         /// <summary>Unity's fake null: a destroyed object equals null.</summary>
@@ -98,11 +96,6 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T t) return t;
             return null;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public Component GetComponent(string type)
         {
             foreach (Component c in components)
@@ -144,7 +137,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) => world.SendMessage(this, methodName, value, true, true);
 
         public static GameObject Find(string name) => World.Current.FindByName(name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag)
         {
             GameObject[] all = World.Current.FindByTag(tag);
@@ -165,7 +157,6 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
 
         public T GetComponent<T>() where T : class => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public Component GetComponent(string type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>() where T : class => owner.GetComponentInChildren<T>();
         public T[] GetComponents<T>() where T : class => owner.GetComponents<T>();
@@ -198,7 +189,6 @@ namespace UnityEngine
         internal World.Handler[] phases;
 
         public void Invoke(string methodName, float time) => gameObject.world.AddInvoke(this, methodName, time);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Transform : Component, IEnumerable
@@ -261,7 +251,6 @@ namespace UnityEngine
             foreach (Transform child in children) if (child.gameObject.name == name) return child;
             return null;
         }
-        public Transform Find(string name) => FindChild(name);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 

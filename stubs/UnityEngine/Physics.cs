@@ -83,14 +83,7 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : SphereCollider
-    {
-        public float height = 2;
-        internal override void CopyTo(Component copy, Func<object, object> remap)
-        {
-            base.CopyTo(copy, remap); ((CapsuleCollider)copy).height = height;
-        }
-    }
+    public class CapsuleCollider : SphereCollider { }
 
     public class BoxCollider : Collider
     {

@@ -48,7 +48,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => S.keysHeld.Contains(key);
         public static bool GetKeyDown(KeyCode key) => S.keysDown.Contains(key);
         public static float GetAxis(string axisName) => S.axes.TryGetValue(axisName, out float v) ? v : 0;
-        public static string inputString => S.typed;
     }
 
     public enum KeyCode
@@ -64,9 +63,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => World.FrameTime * World.Current.timeScale;
-        public static float fixedDeltaTime => World.FrameTime;
         public static float time => World.Current.time;
-        public static int frameCount => World.Current.FrameCount;
         public static float timeScale { get => World.Current.timeScale; set => World.Current.timeScale = Math.Max(0, value); }
     }
 
@@ -121,7 +118,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => World.Current.Log(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => World.Current.LogError(message?.ToString() ?? "Null");
     }
 
@@ -136,8 +132,6 @@ namespace UnityEngine
     public static class Cursor
     {
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) => World.Current.cursorTexture = texture;
-        /// <summary>The cursor texture last set (not part of Unity's API).</summary>
-        public static Texture2D current => World.Current.cursorTexture;
     }
 
     public static class Resources
