@@ -171,8 +171,9 @@ public class EconomyTests
             m.Both(2);
         }
         Repair();
+        // The Tinkerer and a Scavenger of its side stand within the lamp; they do not light it.
         foreach (Peer p in new[] { h, j })
-            p.Run(() => Assert.True(Lamp().player == "PlayerOne" && !Lamp().broken && Lamp().GetComponent<CapsuleCollider>().radius == 6));
+            p.Run(() => Assert.True(Lamp().player == "PlayerOne" && !Lamp().broken && Lamp().GetComponent<CapsuleCollider>().radius == 6 && !Lamp().lit));
 
         UnitBaseClass intruder = j.Get(() => Member(0));
         j.Run(() => intruder.Spawn(50, 9));
