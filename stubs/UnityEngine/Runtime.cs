@@ -118,7 +118,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => World.Current.Log(message?.ToString() ?? "Null");
-        public static void LogError(object message) => World.Current.LogError(message?.ToString() ?? "Null");
     }
 
     /// <summary>Editor-only drawing: nothing is drawn in a player.</summary>
