@@ -88,8 +88,7 @@ namespace UnityEngine
             if (value) world.OnActivated(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type) => world.AddComponent(this, type, true);
+        public T AddComponent<T>() where T : Component => (T)world.AddComponent(this, typeof(T), true);
 
         public T GetComponent<T>() where T : class
         {
