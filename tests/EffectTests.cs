@@ -23,7 +23,6 @@ public class EffectTests
         p.Step(10);
         p.Run(() =>
         {
-            float h = Mathf.Sqrt(.5f);
             Assert.Equal(new Vector3(270, 0, 0), unit.transform.FindChild("Health").eulerAngles);
             Assert.Equal(new Vector3(270, 0, 0), unit.transform.FindChild("Stamina").eulerAngles);
             Assert.Equal(new Vector3(0, 180, 0), aura.transform.eulerAngles);
