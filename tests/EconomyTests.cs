@@ -49,8 +49,7 @@ public class EconomyTests
         m.Until(() => h.Get(() => small.scavenged));
         var (food, scrap) = h.Get(Amounts);
         Assert.Equal(h.Get(() => (before.food + small.food, before.scrap + small.scrap)), (food, scrap));
-        m.Both(3);
-        Assert.True(m.Join.Get(() => BuildingAt(52, 2).scavenged));
+        m.Until(() => m.Join.Get(() => BuildingAt(52, 2).scavenged), 100);
 
         m.Until(() => h.Get(() => s.GetCurrentStamina() == 8));
         h.Key(KeyCode.Alpha1);
@@ -77,7 +76,7 @@ public class EconomyTests
         h.Run(() => Stock().AddFood(99));
         var survivors = h.Get(() => GameObject.FindGameObjectsWithTag("Survivor").Select(g => (g, g.GetComponent<SurvivorScript>().locationX, g.GetComponent<SurvivorScript>().locationY)).ToArray());
         h.ClickGui(c => c.style == "RecruitBtn");
-        m.Both(3);
+        m.Until(() => h.Get(() => survivors.Any(v => v.g == null)), 100);
         var (gone, k, c) = h.Get(() => survivors.Single(v => v.g == null));
         h.Run(() =>
         {
@@ -86,11 +85,8 @@ public class EconomyTests
             Assert.Equal(4, GameObject.Find("Main Camera").GetComponent<SkinScript>().memberList.Count);
             Assert.Equal("Scavenger(Clone)", At("PlayerOne", k, c).name);
         });
-        m.Join.Run(() =>
-        {
-            Assert.Equal("PlayerOne", At("PlayerOne", k, c).tag);
-            Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Survivor"), g => g.GetComponent<SurvivorScript>().locationX == k && g.GetComponent<SurvivorScript>().locationY == c);
-        });
+        m.Until(() => m.Join.Get(() => Units("PlayerOne").Any(u => Where(u) == (k, c)) &&
+            !GameObject.FindGameObjectsWithTag("Survivor").Any(g => g.GetComponent<SurvivorScript>().locationX == k && g.GetComponent<SurvivorScript>().locationY == c)), 100);
     }
 
     [Fact]
@@ -115,9 +111,8 @@ public class EconomyTests
         float start = h.Get(() => Time.time);
         m.Until(() => h.Get(() => Member(0).name == "Marauder(Clone)"), 1200);
         Assert.InRange(h.Get(() => Time.time) - start, 12, 18);
-        m.Both(3);
+        m.Until(() => m.Join.Get(() => Units("PlayerOne").Select(u => u.name).OrderBy(n => n).SequenceEqual(new[] { "Marauder(Clone)", "Scavenger(Clone)", "Scavenger(Clone)" })), 100);
         h.Run(() => Assert.True(scavenger == null && Member(0).tag == "PlayerOne" && Tribe().GetPopCount() == 3));
-        m.Join.Run(() => Assert.Equal(new[] { "Marauder(Clone)", "Scavenger(Clone)", "Scavenger(Clone)" }, Units("PlayerOne").Select(u => u.name).OrderBy(n => n)));
     }
 
     [Fact]
@@ -168,7 +163,7 @@ public class EconomyTests
             h.ClickGui(c => c.style == "OnBtn");
             Assert.True(h.Get(() => t.GetRepairing() && t.GetCurrentStamina() == 9));
             m.Until(() => h.Get(() => Lamp().setup), 600);
-            m.Both(2);
+            m.Until(() => j.Get(() => Lamp().setup), 100);
         }
         Repair();
         // The Tinkerer and a Scavenger of its side stand within the lamp; they do not light it.
@@ -177,19 +172,18 @@ public class EconomyTests
 
         UnitBaseClass intruder = j.Get(() => Member(0));
         j.Run(() => intruder.Spawn(50, 9));
-        m.Both(3);
+        m.Until(() => h.Get(() => Lamp().lit) && j.Get(() => Lamp().lit), 100);
         foreach (Peer p in new[] { h, j })
             p.Run(() => Assert.True(Lamp().lit && Lamp().GetComponentInChildren<Light>().enabled && GameObject.Find("Ping(Clone)") != null && Info(51, 12).visible));
         float lit = h.Get(() => Time.time);
         m.Until(() => h.Get(() => !Lamp().lit), 1000);
         Assert.InRange(h.Get(() => Time.time) - lit, 14, 15.5f);
-        m.Both(2);
-        j.Run(() => Assert.True(!Lamp().lit && !Lamp().setup));
+        m.Until(() => j.Get(() => !Lamp().lit && !Lamp().setup), 100);
 
         j.Run(() => intruder.Spawn(40, 20));
         Repair();
         j.Run(() => intruder.Spawn(50, 9));
-        m.Until(() => j.Get(() => Lamp().lit), 10);
+        m.Until(() => j.Get(() => Lamp().lit), 100);
         j.Key(KeyCode.Alpha1);
         GameObject post = j.Get(() => Lamp().transform.FindChild("Post").gameObject);
         j.HoverAt(j.Get(() => post.transform.position + Vector3.up * 2));
@@ -199,8 +193,6 @@ public class EconomyTests
             Assert.Equal("90%", post.transform.FindChild("HitChance").GetComponent<TextMesh>().text);
         });
         j.ClickAt(j.Get(() => post.transform.position + Vector3.up * 2));
-        m.Both(3);
-        foreach (Peer p in new[] { h, j })
-            p.Run(() => Assert.True(Lamp().destroyed && !Lamp().lit));
+        m.Until(() => h.Get(() => Lamp().destroyed && !Lamp().lit) && j.Get(() => Lamp().destroyed && !Lamp().lit), 100);
     }
 }

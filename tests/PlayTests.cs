@@ -36,7 +36,7 @@ public class PlayTests
             Assert.InRange(Vector3.Distance(unit.transform.position, GameObject.Find("55 7").transform.GetChild(0).position), 0, 0.1f);
             Assert.True(Info(55, 11).visible);
         });
-        m.Both(5);
+        m.Until(() => m.Join.Get(() => Info(55, 5).occupied == null && Info(55, 7).occupied != null), 100);
         foreach (Peer p in new[] { m.Host, m.Join })
             p.Run(() =>
             {
@@ -92,9 +92,7 @@ public class PlayTests
         h.HoverAt(h.Get(() => survivor.transform.position + Vector3.up));
         Assert.True(h.Get(() => Info(53, 5).attack));
         h.ClickAt(h.Get(() => survivor.transform.position + Vector3.up));
-        m.Both(3);
-        Assert.True(h.Get(() => survivor == null));
-        Assert.Empty(j.Get(() => GameObject.FindGameObjectsWithTag("Survivor").Where(s => s.GetComponent<SurvivorScript>().locationX == 53 && s.GetComponent<SurvivorScript>().locationY == 5)));
+        m.Until(() => h.Get(() => survivor == null) && !j.Get(() => GameObject.FindGameObjectsWithTag("Survivor").Any(s => s.GetComponent<SurvivorScript>().locationX == 53 && s.GetComponent<SurvivorScript>().locationY == 5)), 100);
 
         UnitBaseClass a = h.Get(() => Member(1));
         h.Run(() => a.Spawn(5, 68));
@@ -113,7 +111,7 @@ public class PlayTests
         h.Run(() => Assert.True(!Info(5, 69).attack && Info(5, 67).movement && !enemy.transform.FindChild("HitChance").renderer.enabled));
 
         h.ClickAt(h.Get(() => Body(enemy)));
-        m.Both(3);
+        m.Until(() => j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth() == 6 && GameObject.Find("Hit(Clone)") != null), 100);
         Assert.Equal(3, h.Get(() => a.GetCurrentStamina()));
         foreach (Peer p in new[] { h, j })
             p.Run(() =>
@@ -126,7 +124,7 @@ public class PlayTests
         Assert.Equal(6, j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth()));
 
         h.Run(() => enemy.Damaged(6));
-        m.Both(3);
+        m.Until(() => j.Get(() => Tribe().tribeMembers.Count == 2), 100);
         j.Run(() =>
         {
             Assert.Equal(2, Tribe().tribeMembers.Count);
@@ -144,7 +142,7 @@ public class PlayTests
         h.HoverAt(h.Get(() => Body(far)));
         Assert.Equal("30%", h.Get(() => far.transform.FindChild("HitChance").GetComponent<TextMesh>().text));
         h.ClickAt(h.Get(() => Body(far)));
-        m.Both(3);
+        m.Until(() => j.Get(() => GameObject.Find("Miss(Clone)") != null), 100);
         h.Run(() => Assert.Equal(hotShot.audioMiss, Playing(hotShot)));
         foreach (Peer p in new[] { h, j })
             p.Run(() =>
@@ -171,7 +169,7 @@ public class PlayTests
         using var m = new Match();
         // The damage message that a hit sends to the unit's owner.
         m.Host.Run(() => { foreach (GameObject u in Units("PlayerTwo")) u.networkView.RPC("NetworkDamaged", RPCMode.OthersBuffered, 8); });
-        m.Both(5);
+        m.Until(() => m.Host.Get(() => Result().isGameOver()) && m.Join.Get(() => Result().isGameOver()), 100);
         AssertEnded(m.Host, m.Join);
         foreach (Peer p in new[] { m.Host, m.Join })
         {
@@ -194,7 +192,7 @@ public class PlayTests
         Rect bar = m.Host.Get(() => m.Host.World.GuiControls.Single(c => c.style == "Base").rect);
         Assert.InRange(bar.width, 1, 1024 * 0.20876826f - 1);
         m.Until(() => m.Host.Get(() => Result().isGameOver()), 1200);
-        m.Both(3);
+        m.Until(() => m.Join.Get(() => Result().isGameOver()), 100);
         AssertEnded(m.Join, m.Host);
         Assert.InRange(m.Host.Get(() => Time.time), 15, 19);
     }
@@ -206,7 +204,7 @@ public class PlayTests
         {
             m.Join.Key(KeyCode.Escape);
             m.Join.ClickGui(c => c.text == "Forfeit");
-            m.Both(3);
+            m.Until(() => m.Host.Get(() => Result().isGameOver()), 100);
             AssertEnded(m.Host, m.Join);
         }
         using (var m = new Match())

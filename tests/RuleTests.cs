@@ -95,7 +95,7 @@ public class RuleTests
         Building building = j.Get(() => GameObject.FindGameObjectsWithTag("BigBuilding").Single(b => b.transform.position == Scenes.CellPosition(10, 41)).GetComponent<Building>());
         m.Until(() => j.Get(() => building.scavenged), 2000);
         h.Run(() => Member(2).Spawn(12, 62));
-        m.Both(3);
+        m.Until(() => j.Get(() => Units("PlayerOne").Any(u => Where(u) == (12, 62))), 100);
         int food = j.Get(() => Stock().GetFoodCount());
         Wait(m, j, 6.5f);
         Assert.Equal(food, j.Get(() => Stock().GetFoodCount()));
