@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: starts scene 0, runs the frame loop at real-time pace with input
-// read from standard input (one event a line), and prints what Unity's console would show.
+// read from standard input (one event a line), and prints what Unity's console would show. Its
+// arguments name the scripts of no scene that it hosts (Scenes.Hostable).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -59,13 +60,19 @@ public sealed class Player
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
     static KeyCode Key(string s) => Enum.Parse<KeyCode>(s, true);
 
-    public static int Main()
+    public static int Main(string[] args)
     {
+        foreach (string arg in args)
+            if (Array.IndexOf(Scenes.Hostable, arg) < 0)
+            {
+                Console.Error.WriteLine("Unknown script " + arg + "; the player hosts " + string.Join(", ", Scenes.Hostable));
+                return 2;
+            }
         var world = new World();
         world.Bind();
         world.Output = line => Console.WriteLine(line);
         world.LevelLoaded = level => Console.WriteLine("Loaded level " + level);
-        Scenes.Register(world);
+        Scenes.Register(world, args);
 
         var lines = new BlockingCollection<string>();
         new Thread(() =>

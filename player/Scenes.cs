@@ -1,17 +1,30 @@
 // Stand-in for the game's two Unity scenes: scene 0 (the 3D main menu) and scene 1 (the match),
-// composed in code with the game's own components and blank placeholder art.
+// composed in code with the game's own components and blank placeholder art. The scripts that
+// neither scene holds (Menu, NetworkFixDemo, CameraMove, MouseLook) are composed when named.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 public static class Scenes
 {
-    /// <summary>Registers the prefabs and both levels with a world.</summary>
-    public static void Register(World world)
+    /// <summary>The scripts of no scene that the player hosts when given their names.</summary>
+    public static readonly string[] Hostable = { "Menu", "NetworkFixDemo", "CameraMove", "MouseLook" };
+
+    /// <summary>Registers the prefabs and both levels with a world, hosting the named scripts.</summary>
+    public static void Register(World world, params string[] hosted)
     {
         Prefabs.Register(world);
-        world.RegisterLevel(0, MainMenuScene);
-        world.RegisterLevel(1, GameScene);
+        var scripts = new HashSet<string>(hosted);
+        world.RegisterLevel(0, scripts.Contains("Menu") ? GuiMenuScene : MainMenuScene);
+        world.RegisterLevel(1, () => GameScene(scripts));
+    }
+
+    /// <summary>Scene 0 with the GUI menu in place of the 3D menu.</summary>
+    static void GuiMenuScene()
+    {
+        var ipPort = new GameObject("IPPort");
+        ipPort.AddComponent<IPPort>();
+        new GameObject("Menu").AddComponent<Menu>().ipPort = ipPort;
     }
 
     // The camera poses that MainMenu.Start gives each page.
@@ -83,7 +96,7 @@ public static class Scenes
     /// <summary>The tile coordinate MapGeneration names cell (row k, column c) with.</summary>
     public static int CellH(int k, int c) => c + 30 - (k + 1) / 2;
 
-    public static void GameScene()
+    static void GameScene(HashSet<string> hosted)
     {
         var map = new GameObject("MapGenerator");
         map.AddComponent<NetworkView>();
@@ -92,18 +105,21 @@ public static class Scenes
         map.AddComponent<WinningConditions>();
         map.AddComponent<ResourcesScript>();
         var unitList = map.AddComponent<UnitList>();
-        map.AddComponent<NetworkFix>();
+        if (hosted.Contains("NetworkFixDemo")) map.AddComponent<NetworkFixDemo>();
+        else map.AddComponent<NetworkFix>();
         map.AddComponent<CycleScript>();
         map.AddComponent<ClickScript>();
 
         var rig = new GameObject("CameraRig");
         rig.transform.position = new Vector3(60.1f, 21.9f, 14);
-        rig.AddComponent<CameraMoveWithMiniMap>();
+        if (hosted.Contains("CameraMove")) rig.AddComponent<CameraMove>();
+        else rig.AddComponent<CameraMoveWithMiniMap>();
         var mainCamera = Prefabs.Child("Main Camera", rig);
         mainCamera.tag = "MainCamera";
         mainCamera.transform.localRotation = Quaternion.Euler(90, 0, 0);
         unitList.mainCamera = mainCamera.AddComponent<Camera>();
         mainCamera.AddComponent<SkinScript>().camera = rig;
+        if (hosted.Contains("MouseLook")) mainCamera.AddComponent<MouseLook>();
 
         var miniMap = new GameObject("MiniMapCamera");
         miniMap.transform.position = new Vector3(33.75f, 90, 50);

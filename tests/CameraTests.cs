@@ -35,55 +35,46 @@ public class CameraTests
         Assert.InRange(Height(), 50, 60);
     }
 
-    /// <summary>CameraMove is in no scene; it is composed as a camera rig would use it.</summary>
+    /// <summary>The player's CameraMove argument puts CameraMove on the match's camera rig.</summary>
     [Fact]
     public void EdgePanningMovesInWorldSpaceOnlyWhileThePointerIsInTheWindow()
     {
-        var w = new World();
-        w.Bind();
-        var rig = new GameObject("Rig");
-        rig.transform.rotation = Quaternion.Euler(0, 90, 0);
-        var cam = new GameObject("Camera");
-        cam.transform.parent = rig.transform;
-        cam.transform.localPosition = new Vector3(0, 50, 0);
-        cam.transform.localRotation = Quaternion.Euler(90, 0, 0);
-        w.Input.MoveMouse(511, 384);
-        rig.AddComponent<CameraMove>();
-        w.Step();
-        w.Input.MoveMouse(1015, 384);
-        for (int i = 0; i < 50; i++) w.Step();
-        Assert.InRange(rig.transform.position.x, 18.7f, 18.8f);
-        Assert.Equal(0, rig.transform.position.z, 3);
+        using Peer p = Peer.HostAlone("CameraMove");
+        float X() => p.Get(() => Rig().transform.position.x);
+        float start = X();
+        // The pan speed comes from the pointer at the start: (512, 384) on a 1024-wide screen.
+        p.Run(() => p.World.Input.MoveMouse(1015, 384));
+        p.Step(50);
+        Assert.InRange(X() - start, 18.7f, 18.9f);
+        Assert.Equal(14, p.Get(() => Rig().transform.position.z), 3);
 
-        w.Input.MoveMouse(1030, 384);
-        w.Step();
-        Assert.InRange(rig.transform.position.x, 18.7f, 18.8f);
+        p.Run(() => p.World.Input.MoveMouse(1030, 384));
+        float outside = X();
+        p.Step();
+        Assert.Equal(outside, X());
 
-        w.Input.MoveMouse(511, 384);
-        for (int i = 0; i < 10; i++) { w.Input.SetAxis("Mouse ScrollWheel", 1); w.Step(); }
-        Assert.InRange(cam.transform.position.y, 30, 35);
-        for (int i = 0; i < 20; i++) { w.Input.SetAxis("Mouse ScrollWheel", -1); w.Step(); }
-        Assert.InRange(cam.transform.position.y, 70, 75);
+        float Height() => p.Get(() => Rig().transform.GetChild(0).position.y);
+        p.Run(() => p.World.Input.MoveMouse(512, 384));
+        for (int i = 0; i < 20; i++) { p.Run(() => p.World.Input.SetAxis("Mouse ScrollWheel", -1)); p.Step(); }
+        Assert.InRange(Height(), 70, 75);
+        for (int i = 0; i < 20; i++) { p.Run(() => p.World.Input.SetAxis("Mouse ScrollWheel", 1)); p.Step(); }
+        Assert.InRange(Height(), 30, 35);
     }
 
-    /// <summary>MouseLook is in no scene; it is composed on a camera as Unity's asset is used.</summary>
+    /// <summary>The player's MouseLook argument puts MouseLook on the match's main camera.</summary>
     [Fact]
     public void MouseLookTurnsYawPerFrameAndClampsPitch()
     {
-        var w = new World();
-        w.Bind();
-        var look = new GameObject("Look");
-        look.AddComponent<MouseLook>();
-        w.Step();
-        w.Input.SetAxis("Mouse X", 1);
-        w.Step();
-        Assert.Equal(15, look.transform.localEulerAngles.y, 2);
-        w.Input.SetAxis("Mouse X", 1);
-        w.Step();
-        Assert.Equal(30, look.transform.localEulerAngles.y, 2);
-        for (int i = 0; i < 10; i++) { w.Input.SetAxis("Mouse Y", 1); w.Step(); }
-        Assert.Equal(300, look.transform.localEulerAngles.x, 2);
-        for (int i = 0; i < 20; i++) { w.Input.SetAxis("Mouse Y", -1); w.Step(); }
-        Assert.Equal(60, look.transform.localEulerAngles.x, 2);
+        using Peer p = Peer.HostAlone("MouseLook");
+        Vector3 Angles() => p.Get(() => GameObject.Find("Main Camera").transform.localEulerAngles);
+        void Look(float dx, float dy) { p.Run(() => { p.World.Input.SetAxis("Mouse X", dx); p.World.Input.SetAxis("Mouse Y", dy); }); p.Step(); }
+        Look(1, 0);
+        Assert.Equal(15, Angles().y, 2);
+        Look(1, 0);
+        Assert.Equal(30, Angles().y, 2);
+        for (int i = 0; i < 10; i++) Look(0, 1);
+        Assert.Equal(300, Angles().x, 2);
+        for (int i = 0; i < 20; i++) Look(0, -1);
+        Assert.Equal(60, Angles().x, 2);
     }
 }

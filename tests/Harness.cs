@@ -7,20 +7,21 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using UnityEngine;
 
-/// <summary>One peer: a world composed by the player's own scene code, run on its own thread.</summary>
+/// <summary>One peer: a world composed by the player's own scene code (hosting the named scripts, as
+/// the player's arguments do), run on its own thread.</summary>
 public sealed class Peer : IDisposable
 {
     readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
     public World World { get; private set; }
 
-    public Peer()
+    public Peer(params string[] hosted)
     {
         new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true }.Start();
         Run(() =>
         {
             World = new World();
             World.Bind();
-            Scenes.Register(World);
+            Scenes.Register(World, hosted);
             World.LoadLevelNow(0);
         });
         Step(2);
@@ -136,9 +137,9 @@ public sealed class Peer : IDisposable
     }
 
     /// <summary>Hosts a game alone in level 1, with the mouse at the screen's centre.</summary>
-    public static Peer HostAlone()
+    public static Peer HostAlone(params string[] hosted)
     {
-        var p = new Peer();
+        var p = new Peer(hosted);
         p.EnterGame(true, FreePort());
         p.Hover(512, 384);
         return p;
@@ -164,13 +165,12 @@ public sealed class Peer : IDisposable
 /// <summary>A host and a joiner, each on its own thread, joined in a running match.</summary>
 public sealed class Match : IDisposable
 {
-    public readonly Peer Host = new Peer(), Join = new Peer();
+    public readonly Peer Host, Join;
 
-    /// <param name="setup">Runs on each peer before it enters the game.</param>
-    public Match(Action<Peer> setup = null)
+    public Match(params string[] hosted)
     {
-        setup?.Invoke(Host);
-        setup?.Invoke(Join);
+        Host = new Peer(hosted);
+        Join = new Peer(hosted);
         int port = Peer.FreePort();
         Host.EnterGame(true, port);
         Host.Step();

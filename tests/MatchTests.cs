@@ -78,13 +78,7 @@ public class MatchTests
     [Fact]
     public void NetworkFixDemoPlacesTheUnitsAtItsOwnCells()
     {
-        using var m = new Match(p => p.Run(() => p.World.RegisterLevel(1, () =>
-        {
-            Scenes.GameScene();
-            GameObject map = GameObject.Find("MapGenerator");
-            UnityEngine.Object.DestroyImmediate(map.GetComponent<NetworkFix>());
-            map.AddComponent<NetworkFixDemo>();
-        })));
+        using var m = new Match("NetworkFixDemo");
         foreach (Peer p in new[] { m.Host, m.Join })
             p.Run(() =>
             {

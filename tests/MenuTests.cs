@@ -139,24 +139,32 @@ public class MenuTests
         Assert.True(p.Get(() => p.World.QuitRequested));
     }
 
-    /// <summary>Menu (the GUI menu) is in no scene; it is composed as a scene would hold it.</summary>
+    /// <summary>The player's Menu argument puts the GUI menu in scene 0.</summary>
     [Fact]
     public void GuiMenuCreateJoinAndOptionsPages()
     {
-        using var p = new Peer();
-        IPPort ip = null;
-        p.Run(() =>
+        using var p = new Peer("Menu");
+        // Presses a button that loads level 1, reads what it handed on, and moves the game to a
+        // free port before level 1 starts.
+        (string, string, bool, int, string, int) Enter(string button)
         {
-            p.World.RegisterLevel(1, () => { });
-            p.World.RegisterLevel(2, () =>
+            Rect r = p.Get(() => p.World.GuiControls.First(c => c.text == button && c.style == "SmallButtons1").rect);
+            return p.Get(() =>
             {
-                var ipPort = new GameObject("IPPort");
-                new GameObject("Menu").AddComponent<Menu>().ipPort = ipPort;
-                ip = ipPort.AddComponent<IPPort>();
+                p.World.Input.MoveMouse(r.x + r.width / 2, 768 - (r.y + r.height / 2));
+                p.World.Input.Press(0);
+                p.World.Step();
+                p.World.Input.Release(0);
+                IPPort ip = GameObject.Find("IPPort").GetComponent<IPPort>();
+                var handed = (ip.GetIp(), ip.GetPort(), ip.GetServer(), ip.GetStartingUnits(), ip.GetResources(), Application.loadedLevel);
+                ip.SetPort(Peer.FreePort().ToString());
+                p.World.Step();
+                return handed;
             });
-            p.World.LoadLevelNow(2);
-        });
-        p.Step(2);
+        }
+        // As the end screen's Continue leaves a match.
+        void Continue() { p.Run(() => { Network.Disconnect(); p.World.LoadLevelNow(0); }); p.Step(); }
+
         p.ClickGui(c => c.style == "Buttons1");
         Rect ten = p.Get(() => p.World.GuiControls.Where(c => c.style == "SmallButtons3").OrderBy(c => c.rect.x).First().rect);
         Rect some = p.Get(() => p.World.GuiControls.Where(c => c.style == "SmallButtons4").OrderBy(c => c.rect.x).Last().rect);
@@ -168,23 +176,20 @@ public class MenuTests
         p.Run(() => p.World.Input.Type("abcdefghijkl"));
         p.Step();
         Assert.True(p.Drawn(c => c.kind == "TextField" && c.text == "abcdefghij"));
-        p.ClickGui(c => c.text == "Create" && c.style == "SmallButtons1");
-        Assert.Equal(("127.0.0.1", "25005", true, 10, "Some", 1),
-            p.Get(() => (ip.GetIp(), ip.GetPort(), ip.GetServer(), ip.GetStartingUnits(), ip.GetResources(), Application.loadedLevel)));
+        Assert.Equal(("127.0.0.1", "25005", true, 10, "Some", 1), Enter("Create"));
+        p.Run(() => Assert.Equal(NetworkPeerType.Server, Network.peerType));
 
-        p.Run(() => p.World.LoadLevelNow(2));
-        p.Step();
+        Continue();
         p.ClickGui(c => c.style == "Buttons1");
         p.ClickGui(c => c.text == "Back");
         p.ClickGui(c => c.style == "Buttons2");
         p.ClickGui(c => c.kind == "TextField");
-        p.Run(() => p.World.Input.Type("10.20.30.40.50.60.70"));
+        p.Run(() => p.World.Input.Type("127.0.0.1"));
         p.Step();
-        p.ClickGui(c => c.text == "Join");
-        Assert.Equal(("10.20.30.40.50.6", "25005", false), p.Get(() => (ip.GetIp(), ip.GetPort(), ip.GetServer())));
+        var joined = Enter("Join");
+        Assert.Equal(("127.0.0.1", "25005", false, 1), (joined.Item1, joined.Item2, joined.Item3, joined.Item6));
 
-        p.Run(() => p.World.LoadLevelNow(2));
-        p.Step();
+        Continue();
         p.ClickGui(c => c.style == "Buttons2");
         p.ClickGui(c => c.text == "Back");
         p.ClickGui(c => c.style == "Buttons3");
