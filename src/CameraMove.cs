@@ -37,16 +37,15 @@ public class CameraMove : MonoBehaviour {
 	private const int WINDOW_WIDTH = 1024;
 
 	void Start () {
-		// Both sizes are the screen less two pixels, so a cursor on the last pixel still gives a
-		// ratio at or just above 1.
+		// Both sizes are the screen less two pixels.
 		windowHeight = Screen.height - 2;
 		windowWidth = Screen.width - 2;
 		screenRect = new Rect (0, 0, Screen.width, Screen.height);
 
-		// Pan speed scales with where the cursor sits at start. On a 1024-pixel-wide screen (1022
-		// here), a cursor at x = 511 gives 37.5 * 0.5 = 18.75 units per second.
-		speedX = (37.5f) * ((float) Input.mousePosition.x / (float) windowWidth);
-		speedY = (37.5f) * ((float) Input.mousePosition.y / (float) windowHeight);
+		// Pan speed scales with the window against 1024 x 768. On a 1024-pixel-wide screen (1022
+		// here), this gives 37.5 * 1022 / 1024, about 37.4 units per second.
+		speedX = (37.5f) * ((float) windowWidth / (float) WINDOW_WIDTH);
+		speedY = (37.5f) * ((float) windowHeight / (float) WINDOW_HEIGHT);
 	}
 	
 	/// <summary>
@@ -64,7 +63,7 @@ public class CameraMove : MonoBehaviour {
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.x > (Screen.width - SCREEN_BOUNDS) 
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.z > (-1 * (MAX_SCREEN_X / 15))) {
+		    && gameObject.transform.position.x < ((float)MAX_SCREEN_X)) {
 			//move the camera on its x axis
 			transform.Translate (Vector3.right * speedX * Time.deltaTime, Space.World);
 		}
@@ -72,27 +71,26 @@ public class CameraMove : MonoBehaviour {
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.x < SCREEN_BOUNDS
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.z < ((float)MAX_SCREEN_X))
+		    && gameObject.transform.position.x > (-1 * (MAX_SCREEN_X / 15)))
 		{
-			// Right and left panning move along world x, but the limit is tested against z. The
-			// right-edge limit is -(150 / 15) = -10, using integer division.
+			// Right and left panning move along world x, between -(150 / 15) = -10 (integer
+			// division) and 150.
 			transform.Translate (Vector3.left * speedX * Time.deltaTime, Space.World);
 		}
 
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.y > (Screen.height - SCREEN_BOUNDS)
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.x < (float)MAX_SCREEN_Y)
+		    && gameObject.transform.position.z < (float)MAX_SCREEN_Y)
 		{
-			// Forward and back panning move along world z, but the limit is tested against x. The
-			// back limit is -(100 / 10) = -10.
+			// Forward and back panning move along world z, between -(100 / 10) = -10 and 100.
 			transform.Translate (Vector3.forward * speedY * Time.deltaTime, Space.World);
 		}
 
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.y < 20
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.x > -1 * (MAX_SCREEN_Y / 10))
+		    && gameObject.transform.position.z > -1 * (MAX_SCREEN_Y / 10))
 		{
 			transform.Translate (Vector3.back * speedY * Time.deltaTime, Space.World);
 		}

@@ -22,9 +22,9 @@ public class CameraMoveWithMiniMap : MonoBehaviour {
         windowHeight = Screen.height-2;
         windowWidth = Screen.width-2;
         screenRect = new Rect(0, 0, Screen.width, Screen.height);
-        // Speed is set once, from where the mouse sits at startup: at x 512 on a 1026-wide screen
-        // this is 75 * 0.5 * 512 / 1024 = 18.75 units per second.
-        speedX = (DEFAULT_SPEED * SPEED_MODIFIER) * ((float)Input.mousePosition.x / windowWidth);
+        // Speed is set once, from the window width against 1024: on a 1024-wide screen this is
+        // 75 * 0.5 * 1022 / 1024, about 37.4 units per second.
+        speedX = (DEFAULT_SPEED * SPEED_MODIFIER) * ((float)windowWidth / WINDOW_WIDTH);
         // The same speed is used for both axes, so forward and sideways pans move alike.
         speedY = speedX;
 	}

@@ -154,18 +154,15 @@ public class ClickScript : MonoBehaviour
                                 {
                                     if (g.GetComponent<UnitBaseClass>().CanAttack())
                                     {
-                                        // The seed is taken from the frame time, so rolls made in
-                                        // frames of equal length repeat.
-                                        UnityEngine.Random.seed = (int)(Time.deltaTime * 1000);
                                         int attackChanceFromAttacker = UnityEngine.Random.Range(0, 100);
                                         // The target tile's percentage is the hit chance. The roll
-                                        // is from 0 to 99, and a roll of at most that value hits.
-                                        // For example, 80 hits on 81 of the 100 rolls.
+                                        // is from 0 to 99, and a roll below that value hits.
+                                        // For example, 80 hits on 80 of the 100 rolls.
                                         int attackChanceFromMap = (int)GameObject.Find(h.transform.GetComponent<UnitBaseClass>().locationX + " " + h.transform.GetComponent<UnitBaseClass>().locationY).GetComponentInChildren<TileInfo>().attackPercentage;
                                         // Attack is called before the hit is decided, so a miss
                                         // still spends the attack.
                                         int attackAmount = g.GetComponent<UnitBaseClass>().Attack(h.transform.position);
-                                        if (attackChanceFromAttacker <= attackChanceFromMap)
+                                        if (attackChanceFromAttacker < attackChanceFromMap)
                                         {
                                             h.transform.GetComponent<UnitBaseClass>().Damaged(attackAmount);
                                             Debug.Log(g.name + " Attacked " + h.transform.GetComponent<UnitBaseClass>().name);

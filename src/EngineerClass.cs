@@ -7,6 +7,7 @@ using UnityEngine;
 public class EngineerClass : UnitBaseClass {
 
 	private GameObject canRepairLight;
+	private GameObject repairingLight;
 	private Ability repairLightAbility;
 	private Ability makeWrench;
 	private Ability makeMachete;
@@ -123,6 +124,7 @@ public class EngineerClass : UnitBaseClass {
 				stamina -= repairLightCost;
 			}
 			isRepairing = true;
+			repairingLight = canRepairLight;
 			maxTime = 3;
 			// The repair takes 3 cycle ticks, which matches the 9 that GetMaxRepairTime reports (3
 			// ticks * 3).
@@ -368,9 +370,9 @@ public class EngineerClass : UnitBaseClass {
 				SetOtherAnimation("scavengedone");
 
 				base.networkView.RPC("NetworkPlaySound", RPCMode.AllBuffered, "TinkererRepairLight");
-				// This relies on canRepairLight still being set at completion. Walking out of the
-				// trigger in the meantime sets it to null.
-				canRepairLight.GetComponent<LightClass>().FixLight(this.transform.tag);
+				// The light is the one the repair started on, even if the unit has walked out of
+				// its trigger since.
+				repairingLight.GetComponent<LightClass>().FixLight(this.transform.tag);
 			}
 		}
 	}

@@ -45,12 +45,10 @@ public class FogOfWarClass : MonoBehaviour {
     }
 
     //Visual representation for enemy units
-    public void SetBlack(int tileX, int tileY)
+    public void SetBlack(float tileX, float tileY)
     {
         // This turns world coordinates back into a tile index. On odd rows the y is offset by
         // 1.125 before dividing by 2.25. For example, y 3.375 gives (3.375-1.125)/2.25 = 1.
-        // Because tileY here is an int, any y that is not a multiple of 2.25 takes the shifted
-        // branch.
         int x = (int)(tileX / 1.125f);
         int y = (int)((tileY % 2.25f) > 0 ? (tileY - 1.125f) / 2.25f : tileY / 2.25f);
         fogOfWar.SetPixel(x, y, Color.black);

@@ -10,11 +10,13 @@ public class IPPort : MonoBehaviour {
 	private bool server;
 	private int numStartingUnits;
 	private string resourcesAmount;
+	private string password;
 	// Use this for initialization
 	void Start () {
 		server = false;
 		ipAddress = string.Empty;
 		port = string.Empty;
+		password = string.Empty;
 		// Restores normal time in case a previous match left the game paused or slowed.
 		Time.timeScale = 1f;
 	}
@@ -47,5 +49,11 @@ public class IPPort : MonoBehaviour {
 	}
 	public string GetResources(){
 		return resourcesAmount;
+	}
+	public void SetPassword(string temp){
+		password = temp;
+	}
+	public string GetPassword(){
+		return password;
 	}
 }

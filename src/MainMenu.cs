@@ -363,7 +363,7 @@ public class MainMenu : MonoBehaviour {
 		joinPWY = screenHeight * 0.6158088f;
 		
 		//dimensions for instruction backgrounds
-		infoX = screenHeight * 0.08678881f;
+		infoX = screenWidth * 0.08678881f;
 		infoY = screenHeight * 0.1268116f;
 		infoWidth = screenWidth * 0.8653846f;
 		infoHeight = screenHeight * 0.8333333f;
@@ -489,6 +489,7 @@ public class MainMenu : MonoBehaviour {
 		ipPort.transform.GetComponent<IPPort>().SetServer(isServer);
 		ipPort.transform.GetComponent<IPPort>().SetStartingUnits(numStartingUnits);
 		ipPort.transform.GetComponent<IPPort>().SetResources(resourcesAmount);
+		ipPort.transform.GetComponent<IPPort>().SetPassword(Password);
 		DontDestroyOnLoad(ipPort);
 		
 		//load the testlevel which is the main game level
@@ -518,6 +519,7 @@ public class MainMenu : MonoBehaviour {
 		ipPort.transform.GetComponent<IPPort>().SetIp(compIP);
 		ipPort.transform.GetComponent<IPPort>().SetPort(portNum);
 		ipPort.transform.GetComponent<IPPort>().SetServer(isServer);
+		ipPort.transform.GetComponent<IPPort>().SetPassword(Password);
 		DontDestroyOnLoad(ipPort);
 		
 		//load the testlevel which is the main game level

@@ -37,10 +37,7 @@ public class MapGeneration : MonoBehaviour {
         float tempLow = 0f;
         int zero = gridLength / 2;
         bool walk = true;
-        // Seeds from the frame time, so layouts of random items vary per run.
-        var seed = (int)(Time.deltaTime * 1000.0f);
-
-        UnityEngine.Random.seed = seed;
+        // Random items come from the engine's own random state, so layouts vary per run.
 
         StreamReader sr = new StreamReader("SmallMapV3.txt");
         // Reads up to 61 lines; a shorter file leaves null entries that fail on indexing below.
@@ -126,7 +123,7 @@ public class MapGeneration : MonoBehaviour {
                     playerTwoBase = true;
                 } else if (firstLine == 'l') {
                     GameObject[] lights;
-                    GameObject light2 = new GameObject();
+                    GameObject light2 = null;
                     lights = GameObject.FindGameObjectsWithTag("Light");
                     foreach (GameObject light in lights) {
                         try {
@@ -212,7 +209,7 @@ public class MapGeneration : MonoBehaviour {
                 }
 
                 // Tiles sit at height 0.5, above buildings and units spawned at 0.
-                GameObject inst = (GameObject)Network.Instantiate(gridTile, new Vector3(tempHigh + (k * (0.75f * size)), .5f, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 0, 0, 0), 0);
+                GameObject inst = (GameObject)Network.Instantiate(gridTile, new Vector3(tempHigh + (k * (0.75f * size)), .5f, tempLow + ((h - zero) * (size + size / 2))), Quaternion.identity, 0);
                 (inst.transform.FindChild("HexTile").GetComponent<TileInfo>()).ChangeStats(k, h, tempLow, lampFound, walk, zero, playerOneBase, playerTwoBase);
             }
         }

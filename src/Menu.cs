@@ -254,6 +254,7 @@ public class Menu : MonoBehaviour {
 				ipPort.transform.GetComponent<IPPort>().SetServer(isServer);
 				ipPort.transform.GetComponent<IPPort>().SetStartingUnits(numStartingUnits);
 				ipPort.transform.GetComponent<IPPort>().SetResources(resourcesAmount);
+				ipPort.transform.GetComponent<IPPort>().SetPassword(password);
 				// This must happen before LoadLevel, or IPPort is destroyed with the menu scene.
 				DontDestroyOnLoad(ipPort);
 				Application.LoadLevel(1);
@@ -292,13 +293,14 @@ public class Menu : MonoBehaviour {
 			GUI.TextArea(new Rect(ipTFX ,portY,ipTFWidth,ipTxtHeight), portNum, "textfield");
 			GUI.TextArea(new Rect(ipTxtX, pwY,ipTxtWidth,ipTxtHeight), "Password:", "textarea");
 			password = GUI.TextField(new Rect(ipTFX, pwY,ipTFWidth,ipTxtHeight), password,10, "textfield");
-			// Only the address, port and server flag are sent when joining. Unit and resource
-			// choices are set only on the Create path.
+			// Only the address, port, server flag and password are sent when joining. Unit and
+			// resource choices are set only on the Create path.
 			if(GUI.Button(new Rect(createBtnX,backBtnY,backBtnWidth,backBtnHeight), "Join", "SmallButtons1")){
 				isServer = false;
 				ipPort.transform.GetComponent<IPPort>().SetIp(compIP);
 				ipPort.transform.GetComponent<IPPort>().SetPort(portNum);
 				ipPort.transform.GetComponent<IPPort>().SetServer(isServer);
+				ipPort.transform.GetComponent<IPPort>().SetPassword(password);
 				DontDestroyOnLoad(ipPort);
 				Application.LoadLevel(1);
 			}

@@ -32,10 +32,9 @@ public class MiniMapCameraMove : MonoBehaviour {
 	void Update () {
 	}
 
-    void FixedUpdate()
+    void LateUpdate()
     {
-        // Mouse-down is read in FixedUpdate, so a click can be missed on frames where no physics
-        // step runs.
+        // Mouse-down is read once every frame, so each click is handled once.
         if (Input.GetMouseButtonDown(0))
         {
             if (minimapCamera.pixelRect.Contains(Input.mousePosition))

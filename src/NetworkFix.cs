@@ -32,12 +32,13 @@ public class NetworkFix : MonoBehaviour {
 		
 		if(isServer)
 		{
+			Network.incomingPassword = ip.transform.GetComponent<IPPort>().GetPassword();
 			// Two connections allowed, and NAT punchthrough is requested.
 			Network.InitializeServer(2, port, true);
 		}
 		else
 		{
-			Network.Connect(IP, port);
+			Network.Connect(IP, port, ip.transform.GetComponent<IPPort>().GetPassword());
 		}
 		
 		// IPPort is only needed to read the connection settings, so it is removed once they are
@@ -100,19 +101,19 @@ public class NetworkFix : MonoBehaviour {
 				GameObject newplayer;
 				// Network.Instantiate creates the unit on every peer; only the side that ran this
 				// loop adds it to its own UnitList.
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+1, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+2, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
@@ -121,33 +122,35 @@ public class NetworkFix : MonoBehaviour {
 			else
 			{
 				GameObject newplayer;
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+1, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), new Quaternion(0,0,0,0), 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+2, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
 				GetComponent<UnitList>().AddMember(newplayer);
 			}
 			SurvivorSetPosition();
-			// Cleared only after every step above succeeds; if something throws, the empty catch
-			// leaves startSpawn set and the whole spawn is retried next fixed step.
+			// Cleared once every step above succeeds; if something throws, the catch clears it too
+			// and passes the error on, so the spawn is not run again.
 			startSpawn = false;
 			GameObject.Find("MapGenerator").GetComponent<SightClass>().GatherVisibility();
 			Destroy (GameObject.Find("LoadingScreen"));
 			}
 			catch
 			{
+				startSpawn = false;
+				throw;
 			}
 		}
 		else if (startSpawn && GameObject.Find("MapGenerator").GetComponent<MapGeneration>().IsFinished())

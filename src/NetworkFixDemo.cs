@@ -32,11 +32,12 @@ public class NetworkFixDemo : MonoBehaviour {
 		
 		if(isServer)
 		{
+			Network.incomingPassword = ip.transform.GetComponent<IPPort>().GetPassword();
 			Network.InitializeServer(10, port, true);
 		}
 		else
 		{
-			Network.Connect(IP, port);
+			Network.Connect(IP, port, ip.transform.GetComponent<IPPort>().GetPassword());
 		}
 		
 		Destroy (ip);
@@ -90,7 +91,7 @@ public class NetworkFixDemo : MonoBehaviour {
 			}
 			GameObject player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
 																new Vector3(0,0,0), 
-																new Quaternion(0,0,0,0), 
+																Quaternion.identity, 
 																0);
 			player.GetComponent<UnitBaseClass>().SetTeam();
 			player.GetComponent<UnitBaseClass>().Spawn(x, y);
@@ -98,7 +99,7 @@ public class NetworkFixDemo : MonoBehaviour {
 			
 			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
 																new Vector3(0,0,0), 
-																new Quaternion(0,0,0,0), 
+																Quaternion.identity, 
 																0);
 			player.GetComponent<UnitBaseClass>().SetTeam();
 			player.GetComponent<UnitBaseClass>().Spawn(x + 1, y);
@@ -106,20 +107,23 @@ public class NetworkFixDemo : MonoBehaviour {
 			
 			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
 																new Vector3(0,0,0), 
-																new Quaternion(0,0,0,0), 
+																Quaternion.identity, 
 																0);
 			player.GetComponent<UnitBaseClass>().SetTeam();
 			player.GetComponent<UnitBaseClass>().Spawn(x + 2, y);
 			GetComponent<UnitList>().AddMember(player);
 			SurvivorSetPosition();
-			// Reached only when nothing above threw; otherwise the whole spawn runs again next
-			// step.
+			// Reached only when nothing above threw; otherwise the catch clears it and passes the
+			// error on, so the spawn does not run again.
 			startSpawn = false;
 			GameObject.Find("MapGenerator").GetComponent<SightClass>().GatherVisibility();
 			Destroy (GameObject.Find("LoadingScreen"));
 			}
 			catch
-			{}
+			{
+				startSpawn = false;
+				throw;
+			}
 		}
 		else if (startSpawn && GameObject.Find("MapGenerator").GetComponent<MapGeneration>().IsFinished())
 		{

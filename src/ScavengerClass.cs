@@ -529,12 +529,11 @@ public class ScavengerClass : UnitBaseClass {
     }
 
     /// <summary>
-    /// Leaving any building clears the target and this unit's entry in its occupied list, even when
-    /// a search is still running.
+    /// Leaving the target building clears the target and this unit's entry in its occupied list.
     /// </summary>
     public override void ClassTriggerExit(Collider collide)
     {
-        if ((collide.transform.tag == "Building" || collide.transform.tag == "BigBuilding") && canScavenge != null)
+        if ((collide.transform.tag == "Building" || collide.transform.tag == "BigBuilding") && canScavenge == collide.gameObject)
         {
             canScavenge.GetComponent<Building>().occupied.Remove(gameObject);
             canScavenge = null;
@@ -883,7 +882,7 @@ public class ScavengerClass : UnitBaseClass {
                 {
                     break;
                 }
-                num = newTiles;
+                num = tiles.Count;
                 tempCount--;
             }
             tiles.Clear();

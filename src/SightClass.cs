@@ -28,8 +28,8 @@ public class SightClass : MonoBehaviour
 	}
 
     /// <summary>
-    /// Local-only rebuild that leaves out one unit, so a unit about to be destroyed no longer
-    /// reveals tiles even while it still carries its tag.
+    /// Local-only rebuild that leaves one unit out of the show pass, so a unit about to be
+    /// destroyed no longer reveals tiles even while it still carries its tag.
     /// </summary>
     public void GatherVisibility(GameObject dead)
 	{
@@ -48,10 +48,7 @@ public class SightClass : MonoBehaviour
         // source's hide wipe tiles another source had just revealed.
         for (int i = 0; i < go.Length; i++)
         {
-            if (go[i] != dead)
-            {
-                RemoveVisibility(go[i].GetComponent<UnitBaseClass>().GetSightRange(), go[i].GetComponent<UnitBaseClass>().locationX, go[i].GetComponent<UnitBaseClass>().locationY);
-            }
+            RemoveVisibility(go[i].GetComponent<UnitBaseClass>().GetSightRange(), go[i].GetComponent<UnitBaseClass>().locationX, go[i].GetComponent<UnitBaseClass>().locationY);
         }
 
         GameObject[] lights;
@@ -86,9 +83,7 @@ public class SightClass : MonoBehaviour
             go = GameObject.FindGameObjectsWithTag("PlayerTwoBase");
         }
 
-        // Indexing element 0 throws if no base carries the tag; the null check does not cover an
-        // empty array.
-        if (go[0] != null)
+        if (go.Length > 0)
         {
             // The home base always sees 12 tiles out, whatever unit ranges are.
             RemoveVisibility(12, go[0].GetComponent<HomeBaseScript>().locationX, go[0].GetComponent<HomeBaseScript>().locationY);
@@ -139,7 +134,7 @@ public class SightClass : MonoBehaviour
             go = GameObject.FindGameObjectsWithTag("PlayerTwoBase");
         }
 
-        if (go[0] != null)
+        if (go.Length > 0)
         {
             ShowVisibility(12, go[0].GetComponent<HomeBaseScript>().locationX, go[0].GetComponent<HomeBaseScript>().locationY);
         }
@@ -201,7 +196,7 @@ public class SightClass : MonoBehaviour
             go = GameObject.FindGameObjectsWithTag("PlayerTwoBase");
         }
 
-        if (go[0] != null)
+        if (go.Length > 0)
         {
             RemoveVisibility(12, go[0].GetComponent<HomeBaseScript>().locationX, go[0].GetComponent<HomeBaseScript>().locationY);
         }
@@ -248,7 +243,7 @@ public class SightClass : MonoBehaviour
             go = GameObject.FindGameObjectsWithTag("PlayerTwoBase");
         }
 
-        if (go[0] != null)
+        if (go.Length > 0)
         {
             ShowVisibility(12, go[0].GetComponent<HomeBaseScript>().locationX, go[0].GetComponent<HomeBaseScript>().locationY);
         }

@@ -1091,7 +1091,7 @@ public class SkinScript : MonoBehaviour {
                         GUI.Button(new Rect(leftButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), string.Empty, "Progress");
                     }
 
-                    if (scrap >= 1000 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= 2000 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "ToolBox"), "ToolBoxBtn"))
 					{

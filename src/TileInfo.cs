@@ -85,9 +85,8 @@ public class TileInfo : MonoBehaviour {
 				}catch{}
 			}
 		}else{
-			// Otherwise the occupant is cleared on every peer, which sends a further buffered RPC
-			// from inside this one.
-			NullOccupied();
+			// Otherwise the occupant is cleared; this RPC itself runs on every peer.
+			LocalNullOccupied();
 		}
 		try{
 		// If the map generator is absent or the indices fall outside hexGridV2, registration is

@@ -232,8 +232,8 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		// rings. The divisor must not be zero.
 		int movementDistance = stamina / (movementCost + lowHealth * 1);
 
-		// tileAmount is the loop bound and is raised to counter after each tile, so the loop keeps
-		// running over tiles appended to tileDepth during the flood.
+		// tileAmount is the loop bound and is raised to the size of tileDepth after each tile, so
+		// the loop keeps running over tiles appended to it during the flood.
 		int tileAmount = 1;
 		int counter = 0; 
 		// movementTracker counts how many tiles of the current ring are still to be expanded. When
@@ -460,7 +460,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 					break;
 				}
 
-				tileAmount = counter;
+				tileAmount = tileDepth.Count;
 				movementTracker--;
 			}
 			tileDepth.Clear ();
@@ -748,7 +748,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 				break;
 			}
 
-			tileAmount = counter;
+			tileAmount = tileDepth.Count;
 			movementTracker--;
 		}
 		tileDepth.Clear ();
@@ -920,7 +920,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 					break;
 				}
 				
-				tileAmount = counter;
+				tileAmount = tileDepth.Count;
 				movementTracker--;
 			}
 			tileDepth.Clear ();
@@ -1030,7 +1030,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
         tileScript = GameObject.Find("MapGenerator").GetComponent<MapGeneration>();
         if (GameObject.Find(tileX + " " + tileY) != null && GameObject.Find(locationX + " " + locationY) != null)
         {
-            GameObject oldLocation = GameObject.Find(tileX + " " + tileY).transform.GetChild(0).gameObject;
+            GameObject oldLocation = GameObject.Find(locationX + " " + locationY).transform.GetChild(0).gameObject;
             oldLocation.GetComponentInChildren<TileInfo>().LocalNullOccupied();
 
             RemoveMovementGrid();
@@ -1552,7 +1552,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		health -= damage;
 		animation.CrossFade("Damage");
 		// Shows a "Ping" marker at height 14 above the hit unit.
-		Instantiate(Resources.Load("Ping"), new Vector3(transform.position.x, 14, transform.position.z), new Quaternion(0.0f, 0.0f, 0.0f, 0.0f));
+		Instantiate(Resources.Load("Ping"), new Vector3(transform.position.x, 14, transform.position.z), Quaternion.identity);
 		if(health <= 0)
 		{
 			OnUnitDeath();
@@ -1590,7 +1590,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		attackGrid = false;
 		
 		for (int i = 0; i < tileScript.GetLength(); i++) {
-			for (int j = 0; j < tileScript.GetWidth() + tileScript.GetWidth() / 2; j++) {
+			for (int j = 0; j < tileScript.GetWidth() + tileScript.GetLength() / 2; j++) {
 				if(gridHex[i, j] != null)
 				{
 					Transform child = gridHex[i,j].transform.GetChild(0);
@@ -1608,7 +1608,10 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		tileScript = GameObject.Find("MapGenerator").GetComponent<MapGeneration> ();
 		for (int i = 0; i < tileScript.GetLength(); i++) {
 			for (int j = 0; j < tileScript.GetWidth() + tileScript.GetLength() / 2; j++) {
-				tileScript.hexGridV2[i, j].GetComponentInChildren<TileInfo>().visible = false;
+				if(tileScript.hexGridV2[i,j] != null)
+				{
+					tileScript.hexGridV2[i, j].GetComponentInChildren<TileInfo>().visible = false;
+				}
 			}
 		}
 	}
@@ -2082,7 +2085,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 			animation.CrossFade ("Attack1");
 			break;
 		case "takedamage":
-			animation["takedamage"].wrapMode = WrapMode.Once;
+			animation["Damage"].wrapMode = WrapMode.Once;
 			animation.CrossFade ("Damage");
 			break;
 		case "scavenge":
@@ -2160,6 +2163,11 @@ public abstract class UnitBaseClass : MonoBehaviour {
 	//				 along its path one tile at a time.
 	void FixedUpdate()
 	{
+		// A dead unit is untagged, so it has no home base to look up.
+		if (tag == "Untagged")
+		{
+			return;
+		}
 		// The home base is found by tag, as this unit's tag plus "Base". Health regeneration is on
 		// only within 13.5 world units of the base while no enemy is inside it.
 		GameObject temp = GameObject.FindGameObjectWithTag (tag + "Base");

@@ -24,7 +24,8 @@ public class WinningConditions : MonoBehaviour {
 	/// </summary>
 	[RPC]
 	public void GameOver(bool winner) {
-		// Freezes scaled time on this peer; Update keeps running, so the checks repeat each frame.
+		// Freezes scaled time on this peer; Update keeps running, but its checks stop once the game
+		// is over.
 		Time.timeScale = 0;
 		gameOver = true;
 		isWinner = winner;
@@ -60,10 +61,11 @@ public class WinningConditions : MonoBehaviour {
 			if (forfeit) {
 				isWinner = false;
 				gameOver = true;
-				// The forfeiting peer loses and tells the other it won; buffered so late joiners
-				// still get it.
+				// The forfeiting peer loses and tells the other it won, once; buffered so late
+				// joiners still get it.
 				networkView.RPC ("GameOver", RPCMode.OthersBuffered, true);
 				Time.timeScale = 0;
+				forfeit = false;
 				
 			} 
 			// Win checks wait until a PlayerTwo unit exists, otherwise an empty opponent list
@@ -85,7 +87,7 @@ public class WinningConditions : MonoBehaviour {
 					enemyUnits = GameObject.FindGameObjectsWithTag ("PlayerOne");
 				}
 				// The server has no PlayerTwo units left, so the host wins and the client loses.
-				if (enemyUnits.Length == 0) {
+				if (enemyUnits.Length == 0 && !gameOver) {
 					isWinner = true;
 					networkView.RPC ("GameOver", RPCMode.OthersBuffered, false);
 					GameOver (true);
@@ -97,8 +99,7 @@ public class WinningConditions : MonoBehaviour {
 				} else {
 					enemyUnits = GameObject.FindGameObjectsWithTag ("PlayerTwo");
 				}	
-				// Both sides could be empty in one frame, firing both outcomes.
-				if (enemyUnits.Length == 0) {
+				if (enemyUnits.Length == 0 && !gameOver) {
 					networkView.RPC ("GameOver", RPCMode.OthersBuffered, true);
 					GameOver (false);
 					Time.timeScale = 0;
@@ -107,7 +108,7 @@ public class WinningConditions : MonoBehaviour {
 				
 				// Only checked when the base object exists; a missing base never ends the game.
 				GameObject homeBase = GameObject.FindGameObjectWithTag ("PlayerOneBase");
-				if (homeBase != null && homeBase.GetComponent<HomeBaseScript> ().BaseDestroyed ()) {
+				if (homeBase != null && homeBase.GetComponent<HomeBaseScript> ().BaseDestroyed () && !gameOver) {
 					if (Network.peerType == NetworkPeerType.Server) {
 						GameOver (false);
 						networkView.RPC ("GameOver", RPCMode.OthersBuffered, true);
@@ -121,7 +122,7 @@ public class WinningConditions : MonoBehaviour {
 				}
 				homeBase = null;
 				homeBase = GameObject.FindGameObjectWithTag ("PlayerTwoBase");
-				if (homeBase != null && homeBase.GetComponent<HomeBaseScript> ().BaseDestroyed ()) {
+				if (homeBase != null && homeBase.GetComponent<HomeBaseScript> ().BaseDestroyed () && !gameOver) {
 					if (Network.peerType == NetworkPeerType.Server) {
 						isWinner = true;
 						GameOver (true);
@@ -140,6 +141,7 @@ public class WinningConditions : MonoBehaviour {
 				gameOver=true;
 				networkView.RPC("GameOver", RPCMode.OthersBuffered, true);
 				Time.timeScale=0;
+				forfeit=false;
 				
 			}
 		}

@@ -11,12 +11,14 @@ public class CameraTests
         using Peer p = Peer.HostAlone();
         p.Run(() => Rig().transform.position = new Vector3(20, 21.9f, 50));
         p.Run(() => p.World.Input.HoldKey(KeyCode.D));
+        // 37.5 * 1022 / 1024 units a second on a 1024-wide screen, wherever the pointer was at the
+        // start.
         p.Step(50);
-        Assert.InRange(p.Get(() => Rig().transform.position.x), 20 + 18.7f, 20 + 18.9f);
+        Assert.InRange(p.Get(() => Rig().transform.position.x), 20 + 37.4f, 20 + 37.5f);
 
         p.Run(() => Rig().transform.position = new Vector3(56.9f, 21.9f, 50));
         p.Step(10);
-        Assert.InRange(p.Get(() => Rig().transform.position.x), 57, 57.5f);
+        Assert.InRange(p.Get(() => Rig().transform.position.x), 57, 57.7f);
         p.Run(() => { p.World.Input.ReleaseKey(KeyCode.D); p.World.Input.HoldKey(KeyCode.S); Rig().transform.position = new Vector3(30, 21.9f, 14.5f); });
         p.Step(10);
         Assert.InRange(p.Get(() => Rig().transform.position.z), 13.6f, 14);
@@ -42,11 +44,23 @@ public class CameraTests
         using Peer p = Peer.HostAlone("CameraMove");
         float X() => p.Get(() => Rig().transform.position.x);
         float start = X();
-        // The pan speed comes from the pointer at the start: (512, 384) on a 1024-wide screen.
+        // The pan speed comes from the screen's size, not from where the pointer was at the start.
         p.Run(() => p.World.Input.MoveMouse(1015, 384));
         p.Step(50);
-        Assert.InRange(X() - start, 18.7f, 18.9f);
+        Assert.InRange(X() - start, 37.4f, 37.5f);
         Assert.Equal(14, p.Get(() => Rig().transform.position.z), 3);
+
+        // Each edge pans along its own axis and stops at that axis's bound: x -10 to 150, z -10 to 100.
+        foreach (var (x, y, from, bound) in new[] { (1015, 384, new Vector3(149.9f, 21.9f, 14), 150f), (5, 384, new Vector3(-9.9f, 21.9f, 14), -10f),
+                                                     (512, 760, new Vector3(30, 21.9f, 99.9f), 100f), (512, 5, new Vector3(30, 21.9f, -9.9f), -10f) })
+        {
+            p.Run(() => { p.World.Input.MoveMouse(x, y); Rig().transform.position = from; });
+            p.Step(10);
+            Vector3 at = p.Get(() => Rig().transform.position);
+            float moved = y == 384 ? at.x : at.z;
+            Assert.InRange(moved, bound - 0.8f, bound + 0.8f);
+            Assert.Equal(y == 384 ? from.z : from.x, y == 384 ? at.z : at.x);
+        }
 
         p.Run(() => p.World.Input.MoveMouse(1030, 384));
         float outside = X();

@@ -126,7 +126,14 @@ public class EconomyTests
         h.ClickGui(c => c.style == "MacheteBtn");
         h.Run(() => t.abilities[3].execute());
         h.Run(() => Assert.True(Playing(t) == t.audioNotEnoughStamina && !t.GetCrafting() && Stock().GetScrapCount() == 5000));
-        h.Run(() => Stock().AddScrap(1000));
+
+        // With less scrap than the ToolBox's 2000, its button is shown disabled.
+        h.Run(() => Stock().UseScrap(3500));
+        m.Until(() => h.Get(() => t.GetCurrentStamina() == 12), 2000);
+        if (!h.Drawn(c => c.style == "ToolBoxBtn")) h.ClickGui(c => c.style == "CraftBtn");
+        Rect toolBox = h.Get(() => h.World.GuiControls.First(c => c.style == "ToolBoxBtn").rect);
+        Assert.True(h.Drawn(c => c.style == "Progress" && c.rect.Equals(toolBox)));
+        h.Run(() => Stock().AddScrap(4500));
 
         var items = new (string button, int cost, int cycles, Func<int> count)[]
         {
@@ -155,17 +162,23 @@ public class EconomyTests
         Peer h = m.Host, j = m.Join;
         EngineerClass t = h.Get(() => Make<EngineerClass>("Tinkerer", 52, 8));
         LightClass Lamp() => GameObject.FindGameObjectsWithTag("Light").Select(g => g.GetComponent<LightClass>()).Single(l => l != null && l.locationX == 51 && l.locationY == 9);
-        void Repair()
+        void Repair(bool walkAway)
         {
             m.Until(() => h.Get(() => t.GetCurrentStamina() == 12), 2000);
             h.Key(KeyCode.Alpha4);
             h.ClickGui(c => c.style == "LightBtn");
             h.ClickGui(c => c.style == "OnBtn");
             Assert.True(h.Get(() => t.GetRepairing() && t.GetCurrentStamina() == 9));
+            // The repair is finished on its lamp even if the Tinkerer walks out of its reach.
+            if (walkAway)
+            {
+                h.ClickAt(h.TileAt(52, 5));
+                m.Until(() => h.Get(() => (t.locationX, t.locationY, t.isMoving) == (52, 5, false)), 300);
+            }
             m.Until(() => h.Get(() => Lamp().setup), 600);
             m.Until(() => j.Get(() => Lamp().setup), 100);
         }
-        Repair();
+        Repair(false);
         // The Tinkerer and a Scavenger of its side stand within the lamp; they do not light it.
         foreach (Peer p in new[] { h, j })
             p.Run(() => Assert.True(Lamp().player == "PlayerOne" && !Lamp().broken && Lamp().GetComponent<CapsuleCollider>().radius == 6 && !Lamp().lit));
@@ -181,7 +194,7 @@ public class EconomyTests
         m.Until(() => j.Get(() => !Lamp().lit && !Lamp().setup), 100);
 
         j.Run(() => intruder.Spawn(40, 20));
-        Repair();
+        Repair(true);
         j.Run(() => intruder.Spawn(50, 9));
         m.Until(() => j.Get(() => Lamp().lit), 100);
         j.Key(KeyCode.Alpha1);

@@ -21,6 +21,8 @@ public sealed class Peer : IDisposable
         {
             World = new World();
             World.Bind();
+            // The same random items each run, for the cells that the tests use.
+            UnityEngine.Random.seed = 1;
             Scenes.Register(World, hosted);
             World.LoadLevelNow(0);
         });
@@ -145,18 +147,27 @@ public sealed class Peer : IDisposable
         return p;
     }
 
-    /// <summary>Loads level 1 as the menu would, with this peer hosting or joining on the port.</summary>
-    public void EnterGame(bool host, int port)
+    /// <summary>Loads level 1 as the menu would, with this peer hosting or joining on the port,
+    /// the password typed into the page's password field.</summary>
+    public void EnterGame(bool host, int port, string password = "")
     {
-        if (host) { OpenPage("Create"); ClickText("CreateGame", "Create"); }
+        if (host) OpenPage("Create");
         else
         {
             OpenPage("Join");
             ClickGui(c => c.kind == "TextField");
             Run(() => World.Input.Type("127.0.0.1"));
             Step();
-            ClickText("JoinGame", "Join");
         }
+        if (password != "")
+        {
+            // The password field is the page's lowest text field.
+            ClickGui(c => c.kind == "TextField" && c.rect.y > 400);
+            Run(() => World.Input.Type(password));
+            Step();
+        }
+        if (host) ClickText("CreateGame", "Create");
+        else ClickText("JoinGame", "Join");
         // The menu always offers port 25005; tests move the game to a free port.
         Run(() => GameObject.Find("IPPort").GetComponent<IPPort>().SetPort(port.ToString()));
     }

@@ -42,7 +42,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void HostingOnABusyPortOrJoiningWhereNoGameIsHostedWaitsInLevelOneAndLogsTheFailure()
+    public void HostingOnABusyPortOrJoiningWhereNoGameIsHostedOrWithAnotherPasswordWaitsInLevelOneAndLogsTheFailure()
     {
         var busy = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         busy.Start();
@@ -73,6 +73,29 @@ public class MatchTests
             Assert.NotNull(GameObject.Find("LoadingScreen"));
             Assert.Contains(p.World.Console, l => l.Contains("connection request") && l.Contains("failed"));
         });
+
+        // The host's password, typed on its Create page, keeps out a joiner that typed another.
+        using var host2 = new Peer();
+        using var wrong = new Peer();
+        using var right = new Peer();
+        int port = Peer.FreePort();
+        host2.EnterGame(true, port, "secret");
+        host2.Step();
+        wrong.EnterGame(false, port, "guess");
+        for (int i = 0; i < 200 && !wrong.Get(() => wrong.World.Console.Any(l => l.Contains("refused the password"))); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            host2.Step();
+            wrong.Step();
+        }
+        wrong.Run(() => Assert.True(Network.peerType == NetworkPeerType.Disconnected && GameObject.Find("LoadingScreen") != null));
+        right.EnterGame(false, port, "secret");
+        for (int i = 0; i < 3000 && !host2.Get(() => Units("PlayerTwo").Length == 3); i++)
+        {
+            host2.Step();
+            right.Step();
+        }
+        host2.Run(() => Assert.Equal(3, Units("PlayerTwo").Length));
     }
 
     [Fact]
@@ -131,6 +154,15 @@ public class MatchTests
                     Assert.Equal(1, Math.Abs(q.x * want.x + q.y * want.y + q.z * want.z + q.w * want.w), 3);
                 }
         });
+
+        // Another map draws its random buildings and survivors afresh.
+        GameObject[] Items() => p.Get(() => GameObject.FindGameObjectsWithTag("Building").Concat(GameObject.FindGameObjectsWithTag("BigBuilding"))
+            .Concat(GameObject.FindGameObjectsWithTag("Survivor")).ToArray());
+        string Layout(GameObject[] items) => p.Get(() => string.Join(";", items.Select(g => g.name + g.transform.position).OrderBy(i => i)));
+        GameObject[] first = Items();
+        p.Run(() => GameObject.Find("MapGenerator").GetComponent<MapGeneration>().SpawnMap());
+        p.Step(2);
+        Assert.NotEqual(Layout(first), Layout(Items().Except(first).ToArray()));
     }
 
     [Fact]

@@ -82,6 +82,18 @@ public class PlayTests
     }
 
 
+    /// <summary>Seeds the host's generator so that its next rolls of 0 to 99 all meet the condition:
+    /// the attack's own, and those that a cycle tick of its units could draw in the same frame.</summary>
+    static void SeedRolls(Peer host, Func<int, bool> ok) => host.Run(() =>
+    {
+        int rolls = Units("PlayerOne").Length + 1;
+        for (int seed = 0; ; seed++)
+        {
+            UnityEngine.Random.seed = seed;
+            if (Enumerable.Range(0, rolls).All(_ => ok(UnityEngine.Random.Range(0, 100)))) { UnityEngine.Random.seed = seed; return; }
+        }
+    });
+
     [Fact]
     public void AttackHitsMissesAndKills()
     {
@@ -110,20 +122,22 @@ public class PlayTests
         h.HoverAt(h.TileAt(5, 66));
         h.Run(() => Assert.True(!Info(5, 69).attack && Info(5, 67).movement && !enemy.transform.FindChild("HitChance").renderer.enabled));
 
+        // Rolls of 91 or more miss the 90% tile; each attack rolls afresh.
+        SeedRolls(h, roll => roll >= 91);
         h.ClickAt(h.Get(() => Body(enemy)));
-        m.Until(() => j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth() == 6 && GameObject.Find("Hit(Clone)") != null), 100);
-        Assert.Equal(3, h.Get(() => a.GetCurrentStamina()));
+        m.Until(() => j.Get(() => GameObject.Find("Miss(Clone)") != null), 100);
+        h.Run(() => Assert.True(a.GetCurrentStamina() == 3 && Playing(a) == a.audioMiss));
         foreach (Peer p in new[] { h, j })
             p.Run(() =>
             {
-                Assert.Equal(6, At("PlayerTwo", 5, 69).GetCurrentHealth());
-                Assert.NotNull(GameObject.Find("Hit(Clone)"));
+                Assert.Equal(8, At("PlayerTwo", 5, 69).GetCurrentHealth());
+                Assert.NotNull(GameObject.Find("Miss(Clone)"));
             });
         h.ClickAt(h.Get(() => Body(enemy)));
         h.Run(() => Assert.Equal(a.audioNotEnoughStamina, Playing(a)));
-        Assert.Equal(6, j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth()));
+        Assert.Equal(8, j.Get(() => At("PlayerTwo", 5, 69).GetCurrentHealth()));
 
-        h.Run(() => enemy.Damaged(6));
+        h.Run(() => enemy.Damaged(8));
         m.Until(() => j.Get(() => Tribe().tribeMembers.Count == 2), 100);
         j.Run(() =>
         {
@@ -134,6 +148,9 @@ public class PlayTests
         });
         m.Until(() => h.Get(() => enemy.tag == "Untagged"), 10);
         h.Run(() => Assert.True(!enemy.collider.enabled && Info(5, 69).occupied == null));
+        // The dead unit stays, untagged, and runs no base lookup.
+        m.Both(5);
+        foreach (Peer p in new[] { h, j }) Assert.DoesNotContain(p.World.Console, l => l.Contains("UnitBaseClass.FixedUpdate"));
 
         UnitBaseClass hotShot = h.Get(() => Make<HeavyRangerClass>("HotShot", 14, 65));
         m.Until(() => h.Get(() => hotShot.GetCurrentStamina() >= 7), 2000);
@@ -141,18 +158,28 @@ public class PlayTests
         UnitBaseClass far = h.Get(() => At("PlayerTwo", 6, 69));
         h.HoverAt(h.Get(() => Body(far)));
         Assert.Equal("30%", h.Get(() => far.transform.FindChild("HitChance").GetComponent<TextMesh>().text));
+        SeedRolls(h, roll => roll < 30);
         h.ClickAt(h.Get(() => Body(far)));
-        m.Until(() => j.Get(() => GameObject.Find("Miss(Clone)") != null), 100);
-        h.Run(() => Assert.Equal(hotShot.audioMiss, Playing(hotShot)));
+        m.Until(() => j.Get(() => At("PlayerTwo", 6, 69).GetCurrentHealth() == 3 && GameObject.Find("Hit(Clone)") != null), 100);
+        h.Run(() => Assert.NotNull(GameObject.Find("ArrowEffect(Clone)")));
         foreach (Peer p in new[] { h, j })
             p.Run(() =>
             {
-                Assert.Equal(8, At("PlayerTwo", 6, 69).GetCurrentHealth());
-                Assert.NotNull(GameObject.Find("Miss(Clone)"));
+                Assert.Equal(3, At("PlayerTwo", 6, 69).GetCurrentHealth());
+                Assert.NotNull(GameObject.Find("Hit(Clone)"));
             });
     }
 
     static WinningConditions Result() => GameObject.Find("MapGenerator").GetComponent<WinningConditions>();
+
+    /// <summary>Counts the GameOver messages that reach its peer.</summary>
+    sealed class GameOverCount : MonoBehaviour
+    {
+        public int count;
+        [RPC] void GameOver(bool winner) => count++;
+    }
+
+    static GameOverCount CountGameOvers(Peer p) => p.Get(() => GameObject.Find("MapGenerator").AddComponent<GameOverCount>());
 
     static void AssertEnded(Peer winner, Peer loser)
     {
@@ -167,10 +194,13 @@ public class PlayTests
     public void LosingAllUnitsEndsTheGameAndContinueReturnsToTheMenu()
     {
         using var m = new Match();
+        GameOverCount told = CountGameOvers(m.Join);
         // The damage message that a hit sends to the unit's owner.
         m.Host.Run(() => { foreach (GameObject u in Units("PlayerTwo")) u.networkView.RPC("NetworkDamaged", RPCMode.OthersBuffered, 8); });
         m.Until(() => m.Host.Get(() => Result().isGameOver()) && m.Join.Get(() => Result().isGameOver()), 100);
+        m.Both(10);
         AssertEnded(m.Host, m.Join);
+        Assert.Equal(1, m.Join.Get(() => told.count));
         foreach (Peer p in new[] { m.Host, m.Join })
         {
             p.ClickGui(c => c.text == "Continue");
@@ -200,13 +230,18 @@ public class PlayTests
     [Fact]
     public void ForfeitingLosesAndLeavingLetsTheOtherWin()
     {
-        using (var m = new Match())
-        {
-            m.Join.Key(KeyCode.Escape);
-            m.Join.ClickGui(c => c.text == "Forfeit");
-            m.Until(() => m.Host.Get(() => Result().isGameOver()), 100);
-            AssertEnded(m.Host, m.Join);
-        }
+        foreach (bool hostForfeits in new[] { false, true })
+            using (var m = new Match())
+            {
+                Peer quitter = hostForfeits ? m.Host : m.Join, other = hostForfeits ? m.Join : m.Host;
+                GameOverCount told = CountGameOvers(other);
+                quitter.Key(KeyCode.Escape);
+                quitter.ClickGui(c => c.text == "Forfeit");
+                m.Until(() => other.Get(() => Result().isGameOver()), 100);
+                m.Both(10);
+                AssertEnded(other, quitter);
+                Assert.Equal(1, other.Get(() => told.count));
+            }
         using (var m = new Match())
         {
             m.Join.Run(() => m.Join.World.Shutdown());

@@ -73,6 +73,18 @@ public class RuleTests
             Assert.Equal(10, Tribe().GetPopCount());
             Assert.Equal(100, Stock().GetFoodCount());
         });
+
+        // With its side's units and the survivor at (53,5) on all its neighbours but (53,6), the
+        // grid and the way to the tent still reach on through that one tile.
+        h.Run(() => { foreach (var (k, c, i) in new[] { (55, 5, 3), (55, 4, 4), (54, 6, 5), (54, 4, 6) }) Member(i).Spawn(k, c); });
+        m.Both(3);
+        h.Key(KeyCode.Alpha2);
+        h.Run(() => Assert.True(beside.GetSelected() && Info(53, 6).movement && Info(52, 7).movement && Info(53, 8).movement));
+        h.Click(512, 600, 1);
+        h.Run(() => Assert.False(Info(53, 6).movement || Info(52, 7).movement || Info(53, 8).movement));
+        h.Run(() => ((ScavengerClass)beside).UpgradeLightMelee());
+        Vector3 tent = h.TileAt(58, 5);
+        m.Until(() => h.Get(() => Vector3.Distance(new Vector3(beside.transform.position.x, 0, beside.transform.position.z), new Vector3(tent.x, 0, tent.z)) < 0.2f), 600);
     }
 
     [Fact]
