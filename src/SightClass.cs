@@ -290,11 +290,11 @@ public class SightClass : MonoBehaviour
 	private void ShowVisibility(int distance, int locationX, int locationY)
 	{
 		GameObject[,] hexGridV2 = this.tileScript.hexGridV2;
-		List < SightClass.Point > list = new List < SightClass.Point > ();
+		List<Point> list = new List<Point>();
 		// The walk starts at distance steps along +x; six sides of distance steps each give 6 *
 		// distance ring hexes, e.g. 18 for distance 3.
-		int num = locationX + distance;
-		int num2 = locationY;
+		int ringX = locationX + distance;
+		int ringY = locationY;
 		// Position (0, 0) is treated as "no location" and reveals nothing.
 		if (locationX == 0 && locationY == 0)
 		{
@@ -309,29 +309,29 @@ public class SightClass : MonoBehaviour
 				switch (i)
 				{
 					case 0:
-					num--;
-					num2++;
+					ringX--;
+					ringY++;
 					break;
 					case 1:
-					num--;
+					ringX--;
 					break;
 					case 2:
-					num2--;
+					ringY--;
 					break;
 					case 3:
-					num++;
-					num2--;
+					ringX++;
+					ringY--;
 					break;
 					case 4:
-					num++;
+					ringX++;
 					break;
 					case 5:
-					num2++;
+					ringY++;
 					break;
 				}
-				SightClass.Point item;
-				item.x = num;
-				item.y = num2;
+				Point item;
+				item.x = ringX;
+				item.y = ringY;
 				list.Add(item);
 			}
 		}
@@ -346,27 +346,27 @@ public class SightClass : MonoBehaviour
 			int y2 = list[k].y;
 			int z2 = -x2 - y2;
 			// Example: from (0, 0) to (3, -1) gives z 0 and -2, so (3 + 2 + 1) / 2 = 3 steps.
-			float num3 = (Math.Abs(x - x2) + Math.Abs(z - z2) + Math.Abs(y - y2)) / 2f;
+			float steps = (Math.Abs(x - x2) + Math.Abs(z - z2) + Math.Abs(y - y2)) / 2f;
 			// Each step rounds the linear interpolation of x and y to the nearest cell; l starts
 			// at 1 so the source tile is not sampled again.
-			for (int l = 1; (float)l <= num3; l++)
+			for (int l = 1; l <= steps; l++)
 			{
 				try
 				{
-					GameObject gameObject = hexGridV2[(int)Math.Round((double)(x * (1f - (float)l / num3) + (float)x2 * ((float)l / num3))), (int)Math.Round((double)(y * (1f - (float)l / num3) + (float)y2 * ((float)l / num3)))];
-					if (gameObject != null)
+					GameObject tile = hexGridV2[(int)Math.Round(x * (1f - l / steps) + x2 * (l / steps)), (int)Math.Round(y * (1f - l / steps) + y2 * (l / steps))];
+					if (tile != null)
 					{
-						if (gameObject.transform.GetChild(0).GetComponent<TileInfo>().activeTile)
+						if (tile.transform.GetChild(0).GetComponent<TileInfo>().activeTile)
 						{
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = true;
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
-							this.fog.GetComponent<FogOfWarClass>().SetTransparent(gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().x, gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().y, true);
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = true;
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
+							fog.SetTransparent(tile.transform.GetChild(0).transform.GetComponent<TileInfo>().x, tile.transform.GetChild(0).transform.GetComponent<TileInfo>().y, true);
 						}
 						else
 						{
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = true;
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
-							fog.SetTransparent(gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().x, gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().y, true);
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = true;
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
+							fog.SetTransparent(tile.transform.GetChild(0).transform.GetComponent<TileInfo>().x, tile.transform.GetChild(0).transform.GetComponent<TileInfo>().y, true);
 							break;
 						}
 					}
@@ -386,9 +386,9 @@ public class SightClass : MonoBehaviour
 	public void RemoveVisibility(int distance, int locationX, int locationY)
 	{
 		GameObject[,] hexGridV2 = this.tileScript.hexGridV2;
-		List < SightClass.Point > list = new List < SightClass.Point > ();
-		int num = locationX + distance;
-		int num2 = locationY;
+		List<Point> list = new List<Point>();
+		int ringX = locationX + distance;
+		int ringY = locationY;
 		// Unlike ShowVisibility there is no (0, 0) guard; a missing tile at the source is ignored
 		// instead.
 		try
@@ -406,29 +406,29 @@ public class SightClass : MonoBehaviour
 				switch (i)
 				{
 					case 0:
-					num--;
-					num2++;
+					ringX--;
+					ringY++;
 					break;
 					case 1:
-					num--;
+					ringX--;
 					break;
 					case 2:
-					num2--;
+					ringY--;
 					break;
 					case 3:
-					num++;
-					num2--;
+					ringX++;
+					ringY--;
 					break;
 					case 4:
-					num++;
+					ringX++;
 					break;
 					case 5:
-					num2++;
+					ringY++;
 					break;
 				}
-				SightClass.Point item;
-				item.x = num;
-				item.y = num2;
+				Point item;
+				item.x = ringX;
+				item.y = ringY;
 				list.Add(item);
 			}
 		}
@@ -440,23 +440,23 @@ public class SightClass : MonoBehaviour
 			int x2 = list[k].x;
 			int y2 = list[k].y;
 			int z2 = -x2 - y2;
-			float num3 = (Math.Abs(x - x2) + Math.Abs(z - z2) + Math.Abs(y - y2)) / 2f;
-			for (int l = 1; (float)l <= num3; l++)
+			float steps = (Math.Abs(x - x2) + Math.Abs(z - z2) + Math.Abs(y - y2)) / 2f;
+			for (int l = 1; l <= steps; l++)
 			{
 				try
 				{
-					GameObject gameObject = hexGridV2[(int)Math.Round((double)(x * (1f - (float)l / num3) + (float)x2 * ((float)l / num3))), (int)Math.Round((double)(y * (1f - (float)l / num3) + (float)y2 * ((float)l / num3)))];
-					if (gameObject != null)
+					GameObject tile = hexGridV2[(int)Math.Round(x * (1f - l / steps) + x2 * (l / steps)), (int)Math.Round(y * (1f - l / steps) + y2 * (l / steps))];
+					if (tile != null)
 					{
-						if (gameObject.transform.GetChild(0).GetComponent<TileInfo>().activeTile)
+						if (tile.transform.GetChild(0).GetComponent<TileInfo>().activeTile)
 						{
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = false;
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = false;
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
 						}
 						else
 						{
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = false;
-							gameObject.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().visible = false;
+							tile.transform.GetChild(0).transform.GetComponent<TileInfo>().TileUpdate();
 							break;
 						}
 					}
