@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -24,7 +23,7 @@ public class SurvivorScript : MonoBehaviour
 	{
 		chanceToHit = gameObject.transform.parent.FindChild("HitChance");
 		
-		TextMesh x = (TextMesh)chanceToHit.GetComponent("TextMesh");
+		TextMesh textMesh = (TextMesh)chanceToHit.GetComponent("TextMesh");
 		
 		// The server plays the PlayerOne side and clients the PlayerTwo side; hovering a unit of
 		// your own tag does nothing.
@@ -56,18 +55,18 @@ public class SurvivorScript : MonoBehaviour
 			
 			// The grid position is read from the parent's SurvivorScript, not this object's own
 			// fields.
-			int i = transform.parent.GetComponent<SurvivorScript>().locationX;
+			int tileX = transform.parent.GetComponent<SurvivorScript>().locationX;
 
-            int j = transform.parent.GetComponent<SurvivorScript>().locationY;
+            int tileY = transform.parent.GetComponent<SurvivorScript>().locationY;
 
 			// Tiles are found by their GameObject name "x y"; Find returns null if no tile has
 			// that name, and the next line would then throw.
-			GameObject tile = GameObject.Find(i.ToString() + " " + j.ToString());
+			GameObject tile = GameObject.Find(tileX.ToString() + " " + tileY.ToString());
 
 			// The fraction of the percentage is dropped by the int cast, e.g. 72.9 shows as "72%".
-			int p = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
+			int percentage = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
 
-			x.text = (p.ToString() + "%");
+			textMesh.text = (percentage.ToString() + "%");
 
             chanceToHit.renderer.enabled = true;
 		}
@@ -95,15 +94,15 @@ public class SurvivorScript : MonoBehaviour
                 }
             }
 			
-			int i = transform.parent.GetComponent<SurvivorScript>().locationX;
+			int tileX = transform.parent.GetComponent<SurvivorScript>().locationX;
 
-            int j = transform.parent.GetComponent<SurvivorScript>().locationY;
+            int tileY = transform.parent.GetComponent<SurvivorScript>().locationY;
 
-            GameObject tile = GameObject.Find(i.ToString() + " " + j.ToString());
+            GameObject tile = GameObject.Find(tileX.ToString() + " " + tileY.ToString());
 
-            int p = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
+            int percentage = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
 			
-			x.text = p.ToString() + "%";
+			textMesh.text = percentage.ToString() + "%";
 
             chanceToHit.renderer.enabled = true;
         }
@@ -170,11 +169,7 @@ public class SurvivorScript : MonoBehaviour
 	/// </summary>
 	public void NetworkUpdateLocation(int tempX, int tempY)
 	{
-		this.networkView.RPC("UpdateLocation", RPCMode.AllBuffered, new object[]
-		{
-			tempX,
-			tempY
-		});
+		networkView.RPC("UpdateLocation", RPCMode.AllBuffered, tempX, tempY);
 	}
 
 	[RPC]
