@@ -44,15 +44,15 @@ public class LightClass : MonoBehaviour {
     }
 
     public void LightLamp() {
-        networkView.RPC("NetworkLightLamp", RPCMode.AllBuffered, new object[0]);
+        networkView.RPC("NetworkLightLamp", RPCMode.AllBuffered);
     }
 
     public void TurnOffLamp() {
-        networkView.RPC("NetworkTurnOffLamp", RPCMode.AllBuffered, new object[0]);
+        networkView.RPC("NetworkTurnOffLamp", RPCMode.AllBuffered);
     }
 
     public void DestroyLamp() {
-        networkView.RPC("NetworkDestroyLamp", RPCMode.AllBuffered, new object[0]);
+        networkView.RPC("NetworkDestroyLamp", RPCMode.AllBuffered);
     }
     #endregion
     #region Network Calls

@@ -101,19 +101,19 @@ public class NetworkFix : MonoBehaviour {
 				GameObject newplayer;
 				// Network.Instantiate creates the unit on every peer; only the side that ran this
 				// loop adds it to its own UnitList.
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+1, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+2, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.red);
@@ -122,19 +122,19 @@ public class NetworkFix : MonoBehaviour {
 			else
 			{
 				GameObject newplayer;
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+1, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
 				GetComponent<UnitList>().AddMember(newplayer);
 				
-				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, new Vector3(0,0,0), Quaternion.identity, 0);
+				newplayer = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), new Vector3(0,0,0), Quaternion.identity, 0);
 				newplayer.GetComponent<UnitBaseClass>().SetTeam();
 				newplayer.GetComponent<UnitBaseClass>().Spawn(x+2, y);
 				newplayer.GetComponentInChildren<SkinnedMeshRenderer>().renderer.materials[1].SetColor("_Color", Color.blue);
@@ -179,7 +179,7 @@ public class NetworkFix : MonoBehaviour {
 			GameObject setTile = null;
 			// Tiles are found by object name "x y", so a survivor whose coordinates match no tile
 			// name is skipped.
-			setTile = GameObject.Find(survivor.GetComponent<SurvivorScript>().locationX +" "+ survivor.GetComponent<SurvivorScript>().locationY)as GameObject;
+			setTile = GameObject.Find(survivor.GetComponent<SurvivorScript>().locationX +" "+ survivor.GetComponent<SurvivorScript>().locationY);
 			if(setTile != null)
 			{setTile.GetComponentInChildren<TileInfo>().SetOccupied(survivor);}
 		}
@@ -190,7 +190,7 @@ public class NetworkFix : MonoBehaviour {
 	void SetTile(int x, int y)
 	{
 		GameObject setTile = null; 
-		setTile = GameObject.Find(x +" "+ y)as GameObject;
+		setTile = GameObject.Find(x +" "+ y);
 		if(setTile != null)
 		{
 			GameObject[] survivors;

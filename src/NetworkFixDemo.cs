@@ -89,7 +89,7 @@ public class NetworkFixDemo : MonoBehaviour {
 				x = GameObject.Find("MapGenerator").GetComponent<MapGeneration>().GetLength() -4;
 				y = 5;
 			}
-			GameObject player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
+			GameObject player = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), 
 																new Vector3(0,0,0), 
 																Quaternion.identity, 
 																0);
@@ -97,7 +97,7 @@ public class NetworkFixDemo : MonoBehaviour {
 			player.GetComponent<UnitBaseClass>().Spawn(x, y);
 			GetComponent<UnitList>().AddMember(player);
 			
-			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
+			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), 
 																new Vector3(0,0,0), 
 																Quaternion.identity, 
 																0);
@@ -105,7 +105,7 @@ public class NetworkFixDemo : MonoBehaviour {
 			player.GetComponent<UnitBaseClass>().Spawn(x + 1, y);
 			GetComponent<UnitList>().AddMember(player);
 			
-			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger") as Object, 
+			player = (GameObject)Network.Instantiate(Resources.Load("Scavenger"), 
 																new Vector3(0,0,0), 
 																Quaternion.identity, 
 																0);
@@ -147,7 +147,7 @@ public class NetworkFixDemo : MonoBehaviour {
 		foreach (GameObject survivor in survivors)
 		{
 			GameObject setTile = null;
-			setTile = GameObject.Find(survivor.GetComponent<SurvivorScript>().locationX +" "+ survivor.GetComponent<SurvivorScript>().locationY)as GameObject;
+			setTile = GameObject.Find(survivor.GetComponent<SurvivorScript>().locationX +" "+ survivor.GetComponent<SurvivorScript>().locationY);
 			if(setTile != null)
 			{setTile.GetComponentInChildren<TileInfo>().SetOccupied(survivor);}
 		}
