@@ -71,33 +71,33 @@ public class ScavengerClass : UnitBaseClass {
         locationY = 30;
 
         scavengeAbility.name = "Scavenge";
-        scavengeAbility.canExecute = new CanExecute(CanScavenge);
-        scavengeAbility.execute = new Execute(Scavenge);
+        scavengeAbility.canExecute = CanScavenge;
+        scavengeAbility.execute = Scavenge;
         abilities.Add(scavengeAbility);
 
         upgradeEngineerAbility.name = "Upgrade Engineer";
-        upgradeEngineerAbility.canExecute = new CanExecute(CanUpgradeEngineer);
-        upgradeEngineerAbility.execute = new Execute(UpgradeEngineer);
+        upgradeEngineerAbility.canExecute = CanUpgradeEngineer;
+        upgradeEngineerAbility.execute = UpgradeEngineer;
         abilities.Add(upgradeEngineerAbility);
 
         upgradeLightMeleeAbility.name = "Upgrade Light Melee";
-        upgradeLightMeleeAbility.canExecute = new CanExecute(CanUpgradeLightMelee);
-        upgradeLightMeleeAbility.execute = new Execute(UpgradeLightMelee);
+        upgradeLightMeleeAbility.canExecute = CanUpgradeLightMelee;
+        upgradeLightMeleeAbility.execute = UpgradeLightMelee;
         abilities.Add(upgradeLightMeleeAbility);
 
         upgradeHeavyMeleeAbility.name = "Upgrade Heavy Melee";
-        upgradeHeavyMeleeAbility.canExecute = new CanExecute(CanUpgradeHeavyMelee);
-        upgradeHeavyMeleeAbility.execute = new Execute(UpgradeHeavyMelee);
+        upgradeHeavyMeleeAbility.canExecute = CanUpgradeHeavyMelee;
+        upgradeHeavyMeleeAbility.execute = UpgradeHeavyMelee;
         abilities.Add(upgradeHeavyMeleeAbility);
 
         upgradeLightRangedAbility.name = "Upgrade Light Ranged";
-        upgradeLightRangedAbility.canExecute = new CanExecute(CanUpgradeLightRanged);
-        upgradeLightRangedAbility.execute = new Execute(UpgradeLightRanged);
+        upgradeLightRangedAbility.canExecute = CanUpgradeLightRanged;
+        upgradeLightRangedAbility.execute = UpgradeLightRanged;
         abilities.Add(upgradeLightRangedAbility);
 
         upgradeHeavyRangedAbility.name = "Upgrade Heavy Ranged";
-        upgradeHeavyRangedAbility.canExecute = new CanExecute(CanUpgradeHeavyRanged);
-        upgradeHeavyRangedAbility.execute = new Execute(UpgradeHeavyRanged);
+        upgradeHeavyRangedAbility.canExecute = CanUpgradeHeavyRanged;
+        upgradeHeavyRangedAbility.execute = UpgradeHeavyRanged;
         abilities.Add(upgradeHeavyRangedAbility);
 
         resources = GameObject.Find("MapGenerator").GetComponent<ResourcesScript>();
@@ -682,7 +682,7 @@ public class ScavengerClass : UnitBaseClass {
         return isUpgrading;
     }
 
-    public bool GetScaveging()
+    public bool GetScavenging()
     {
         return isScavenging;
     }
@@ -722,7 +722,7 @@ public class ScavengerClass : UnitBaseClass {
         System.Collections.Generic.List<GameObject> tiles = new System.Collections.Generic.List<GameObject>();
         tiles.Add(hexGrid[locationX, locationY]);
 
-        int num = 1;
+        int tileAmount = 1;
         int tileCount = 0;
         int tempCount = 0;
         int newTiles = 0;
@@ -734,7 +734,7 @@ public class ScavengerClass : UnitBaseClass {
 
         if (moveCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < tileAmount; i++)
             {
                 // The w and h values are read into curH and curW crosswise; the six neighbour
                 // offsets below depend on that order.
@@ -882,7 +882,7 @@ public class ScavengerClass : UnitBaseClass {
                 {
                     break;
                 }
-                num = tiles.Count;
+                tileAmount = tiles.Count;
                 tempCount--;
             }
             tiles.Clear();

@@ -730,7 +730,7 @@ public class SkinScript : MonoBehaviour {
 						    {
 							    // Scavenger progress uses GetMaxTime for both scavenging and
 							    // upgrading.
-							    if (memberList[i].GetComponent<ScavengerClass>().GetScaveging() == true)
+							    if (memberList[i].GetComponent<ScavengerClass>().GetScavenging() == true)
 							    {
 								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)memberList[i].GetComponent<ScavengerClass>().GetScavengeTime() / (float)memberList[i].GetComponent<ScavengerClass>().GetMaxTime()), portH), string.Empty, "Progress");
 							    }

@@ -26,7 +26,7 @@ public class EconomyTests
         m.Both(2);
         h.Key(KeyCode.Alpha3);
         h.ClickGui(c => c.style == "ScavengeBtn");
-        h.Run(() => Assert.True(Playing(tired) == tired.audioNotEnoughStamina && !tired.GetScaveging() && !BuildingAt(35, 14).isScavenging));
+        h.Run(() => Assert.True(Playing(tired) == tired.audioNotEnoughStamina && !tired.GetScavenging() && !BuildingAt(35, 14).isScavenging));
 
         ScavengerClass s = h.Get(() => (ScavengerClass)Member(0)), big = h.Get(() => (ScavengerClass)Member(1));
         h.Run(() => { s.Spawn(52, 6); big.Spawn(50, 8); });
@@ -42,7 +42,7 @@ public class EconomyTests
         h.ClickGui(c => c.style == "ScavengeBtn");
         h.Key(KeyCode.Alpha2);
         h.ClickGui(c => c.style == "ScavengeBtn");
-        h.Run(() => Assert.True(s.GetScaveging() && s.GetCurrentStamina() == 0 && small.isScavenging));
+        h.Run(() => Assert.True(s.GetScavenging() && s.GetCurrentStamina() == 0 && small.isScavenging));
         m.Until(() => h.Get(() => small.scavengerTimer == 2));
         h.Step();
         Assert.True(h.Drawn(c => c.kind == "Box" && c.style == "Progress" && c.rect.width > 0));
@@ -54,7 +54,7 @@ public class EconomyTests
         m.Until(() => h.Get(() => s.GetCurrentStamina() == 8));
         h.Key(KeyCode.Alpha1);
         h.ClickGui(c => c.style == "ScavengeBtn");
-        h.Run(() => Assert.True(!s.GetScaveging() && s.GetCurrentStamina() == 8));
+        h.Run(() => Assert.True(!s.GetScavenging() && s.GetCurrentStamina() == 8));
 
         m.Until(() => h.Get(() => store.scavenged), 3000);
         var paid = h.Get(Amounts);
