@@ -65,7 +65,7 @@ public class EngineerClass : UnitBaseClass {
 		
 		makeWrench = new Ability ();
 		makeWrench.name = "Make Wench";
-		makeWrench.canExecute = CanMakeWench;
+		makeWrench.canExecute = CanMakeWrench;
 		makeWrench.execute = MakeWrench;
 		abilities.Add (makeWrench);
 		
@@ -125,10 +125,10 @@ public class EngineerClass : UnitBaseClass {
 			}
 			isRepairing = true;
 			repairingLight = canRepairLight;
-			maxTime = 3;
+			maxTime = repairTimer;
 			// The repair takes 3 cycle ticks, which matches the 9 that GetMaxRepairTime reports (3
 			// ticks * 3).
-			repairCounter = 3;
+			repairCounter = repairTimer;
 		}
 	}
 
@@ -136,7 +136,7 @@ public class EngineerClass : UnitBaseClass {
 	/// Crafting needs full stamina as well as enough scrap. The stamina sound takes priority over
 	/// the scrap sound.
 	/// </summary>
-	public bool CanMakeWench () {
+	public bool CanMakeWrench () {
 		int cost = wrenchCost;
 		if (resources.GetScrapCount () >= cost && stamina == staminaTotal) {
 			return true;
@@ -149,9 +149,9 @@ public class EngineerClass : UnitBaseClass {
 	}
 
 	public void MakeWrench () {
-		// isBuilding is checked after CanMakeWench, so the feedback sounds still play while
+		// isBuilding is checked after CanMakeWrench, so the feedback sounds still play while
 		// another build is already running.
-		if (CanMakeWench () && isBuilding == false) {		
+		if (CanMakeWrench () && isBuilding == false) {		
 			// Crafting uses up the whole turn's stamina. The scrap is spent up front, and the
 			// grids are cleared because the unit can no longer act.
 			stamina = 0;
