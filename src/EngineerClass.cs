@@ -42,19 +42,19 @@ public class EngineerClass : UnitBaseClass {
 	//need to be set per unit should be set in override void ClassStart ()
 	public override void ClassStart () {
 		// Stats start at these values. Stamina begins at 0 and refills by regenStamina each cycle.
-		stamina = 0;
-		staminaTotal = 12;
-		health = 12;
-		healthTotal = 12;
-		attack = 3;
-		attackRangeMin = 0;
-		attackRange = 1;
-		attackCost = 7;
-		attackPercentage = 90;
+		stamina = Config.CLASSES.ENGINEER.STAMINA;
+		staminaTotal = Config.CLASSES.ENGINEER.STAMINA_TOTAL;
+		health = Config.CLASSES.ENGINEER.HEALTH;
+		healthTotal = Config.CLASSES.ENGINEER.HEALTH_TOTAL;
+		attack = Config.CLASSES.ENGINEER.ATTACK;
+		attackRangeMin = Config.CLASSES.ENGINEER.ATTACK_RANGE_MIN;
+		attackRange = Config.CLASSES.ENGINEER.ATTACK_RANGE;
+		attackCost = Config.CLASSES.ENGINEER.ATTACK_COST;
+		attackPercentage = Config.CLASSES.ENGINEER.ATTACK_PERCENTAGE;
 
-		sightRange = 12;
-		movementCost = 3;
-		regenStamina = 2;
+		sightRange = Config.CLASSES.ENGINEER.SIGHT_RANGE;
+		movementCost = Config.CLASSES.ENGINEER.MOVEMENT_COST;
+		regenStamina = Config.CLASSES.ENGINEER.REGEN_STAMINA;
 		selected = false;
 		
 		repairLightAbility = new Ability ();

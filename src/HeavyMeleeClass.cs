@@ -7,18 +7,18 @@ using UnityEngine;
 public class HeavyMeleeClass : UnitBaseClass {
 
 	public override void ClassStart () {
-		stamina = 0;
-		staminaTotal = 12;
-		health = 20;
-		healthTotal = 20;
-		attack = 6;
-		attackRangeMin = 0;
-		attackRange = 2;
-		attackCost = 9;
-		attackPercentage = 90;
-		sightRange = 12;
-		movementCost = 4;
-		regenStamina = 2;
+		stamina = Config.CLASSES.HEAVY_MELEE.STAMINA;
+		staminaTotal = Config.CLASSES.HEAVY_MELEE.STAMINA_TOTAL;
+		health = Config.CLASSES.HEAVY_MELEE.HEALTH;
+		healthTotal = Config.CLASSES.HEAVY_MELEE.HEALTH_TOTAL;
+		attack = Config.CLASSES.HEAVY_MELEE.ATTACK;
+		attackRangeMin = Config.CLASSES.HEAVY_MELEE.ATTACK_RANGE_MIN;
+		attackRange = Config.CLASSES.HEAVY_MELEE.ATTACK_RANGE;
+		attackCost = Config.CLASSES.HEAVY_MELEE.ATTACK_COST;
+		attackPercentage = Config.CLASSES.HEAVY_MELEE.ATTACK_PERCENTAGE;
+		sightRange = Config.CLASSES.HEAVY_MELEE.SIGHT_RANGE;
+		movementCost = Config.CLASSES.HEAVY_MELEE.MOVEMENT_COST;
+		regenStamina = Config.CLASSES.HEAVY_MELEE.REGEN_STAMINA;
 
 		selected = false;
 	}

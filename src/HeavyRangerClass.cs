@@ -6,18 +6,18 @@ using UnityEngine;
 public class HeavyRangerClass : UnitBaseClass {
 
 	public override void ClassStart () {
-		stamina = 0;
-		staminaTotal = 12;
-		health = 12;
-		healthTotal = 12;
-		attack = 5;
-		attackRangeMin = 2;
-		attackRange = 8;
-		attackCost = 7;
-		attackPercentage = 80;
-		sightRange = 12;
-		movementCost = 3;
-		regenStamina = 1;
+		stamina = Config.CLASSES.HEAVY_RANGE.STAMINA;
+		staminaTotal = Config.CLASSES.HEAVY_RANGE.STAMINA_TOTAL;
+		health = Config.CLASSES.HEAVY_RANGE.HEALTH;
+		healthTotal = Config.CLASSES.HEAVY_RANGE.HEALTH_TOTAL;
+		attack = Config.CLASSES.HEAVY_RANGE.ATTACK;
+		attackRangeMin = Config.CLASSES.HEAVY_RANGE.ATTACK_RANGE_MIN;
+		attackRange = Config.CLASSES.HEAVY_RANGE.ATTACK_RANGE;
+		attackCost = Config.CLASSES.HEAVY_RANGE.ATTACK_COST;
+		attackPercentage = Config.CLASSES.HEAVY_RANGE.ATTACK_PERCENTAGE;
+		sightRange = Config.CLASSES.HEAVY_RANGE.SIGHT_RANGE;
+		movementCost = Config.CLASSES.HEAVY_RANGE.MOVEMENT_COST;
+		regenStamina = Config.CLASSES.HEAVY_RANGE.REGEN_STAMINA;
 
 		selected = false;
 	}

@@ -6,18 +6,18 @@ using UnityEngine;
 public class LightRangerClass : UnitBaseClass {
 
 	public override void ClassStart () {
-		stamina = 0;
-		staminaTotal = 10;
-		health = 8;
-		healthTotal = 8;
-		attack = 2;
-		attackRangeMin = 2;
-		attackRange = 6;
-		attackCost = 4;
-		attackPercentage = 80;
-		sightRange = 12;
-		movementCost = 2;
-		regenStamina = 1;
+		stamina = Config.CLASSES.LIGHT_RANGE.STAMINA;
+		staminaTotal = Config.CLASSES.LIGHT_RANGE.STAMINA_TOTAL;
+		health = Config.CLASSES.LIGHT_RANGE.HEALTH;
+		healthTotal = Config.CLASSES.LIGHT_RANGE.HEALTH_TOTAL;
+		attack = Config.CLASSES.LIGHT_RANGE.ATTACK;
+		attackRangeMin = Config.CLASSES.LIGHT_RANGE.ATTACK_RANGE_MIN;
+		attackRange = Config.CLASSES.LIGHT_RANGE.ATTACK_RANGE;
+		attackCost = Config.CLASSES.LIGHT_RANGE.ATTACK_COST;
+		attackPercentage = Config.CLASSES.LIGHT_RANGE.ATTACK_PERCENTAGE;
+		sightRange = Config.CLASSES.LIGHT_RANGE.SIGHT_RANGE;
+		movementCost = Config.CLASSES.LIGHT_RANGE.MOVEMENT_COST;
+		regenStamina = Config.CLASSES.LIGHT_RANGE.REGEN_STAMINA;
 
 		selected = false;
 	}

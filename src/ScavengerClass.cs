@@ -54,21 +54,21 @@ public class ScavengerClass : UnitBaseClass {
 
     public override void ClassStart()
     {
-        stamina = 8;
-        staminaTotal = 8;
-        health = 8;
-        healthTotal = 8;
-        attack = 2;
-        attackRangeMin = 0;
-        attackRange = 1;
-        attackCost = 5;
-        attackPercentage = 90;
-        sightRange = 12;
-        movementCost = 1;
-        regenStamina = 1;
+        stamina = Config.CLASSES.SCAVENGER.STAMINA;
+        staminaTotal = Config.CLASSES.SCAVENGER.STAMINA_TOTAL;
+        health = Config.CLASSES.SCAVENGER.HEALTH;
+        healthTotal = Config.CLASSES.SCAVENGER.HEALTH_TOTAL;
+        attack = Config.CLASSES.SCAVENGER.ATTACK;
+        attackRangeMin = Config.CLASSES.SCAVENGER.ATTACK_RANGE_MIN;
+        attackRange = Config.CLASSES.SCAVENGER.ATTACK_RANGE;
+        attackCost = Config.CLASSES.SCAVENGER.ATTACK_COST;
+        attackPercentage = Config.CLASSES.SCAVENGER.ATTACK_PERCENTAGE;
+        sightRange = Config.CLASSES.SCAVENGER.SIGHT_RANGE;
+        movementCost = Config.CLASSES.SCAVENGER.MOVEMENT_COST;
+        regenStamina = Config.CLASSES.SCAVENGER.REGEN_STAMINA;
         selected = false;
-        locationX = 0;
-        locationY = 30;
+        locationX = Config.CLASSES.SCAVENGER.LOCATION_X;
+        locationY = Config.CLASSES.SCAVENGER.LOCATION_Y;
 
         scavengeAbility.name = "Scavenge";
         scavengeAbility.canExecute = CanScavenge;
