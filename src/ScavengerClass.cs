@@ -11,7 +11,7 @@ public class ScavengerClass : UnitBaseClass {
     private MapGeneration moveScript;
 
     public GameObject canScavenge;
-    public int scavengeCost = 8;
+    public int scavengeCost = Config.CLASSES.SCAVENGER.SCAVENGE_COST;
 
     string upgradingClass = string.Empty;
 
@@ -25,21 +25,21 @@ public class ScavengerClass : UnitBaseClass {
     Ability upgradeLightRangedAbility;
     Ability upgradeHeavyRangedAbility;
 
-    int engineerFoodCost = 10;
-    int engineerScrapCost = 2000;
+    int engineerFoodCost = Config.CLASSES.SCAVENGER.ENGINEER_FOOD_COST;
+    int engineerScrapCost = Config.CLASSES.SCAVENGER.ENGINEER_SCRAP_COST;
 
 
-    int lightMeleeFoodCost = 5;
-    int lightMeleeScrapCost = 500;
+    int lightMeleeFoodCost = Config.CLASSES.SCAVENGER.LIGHT_MELEE_FOOD_COST;
+    int lightMeleeScrapCost = Config.CLASSES.SCAVENGER.LIGHT_MELEE_SCRAP_COST;
 
-    int heavyMeleeFoodCost = 8;
-    int heavyMeleeScrapCost = 1200;
+    int heavyMeleeFoodCost = Config.CLASSES.SCAVENGER.HEAVY_MELEE_FOOD_COST;
+    int heavyMeleeScrapCost = Config.CLASSES.SCAVENGER.HEAVY_MELEE_SCRAP_COST;
 
-    int lightRangedFoodCost = 5;
-    int lightRangedScrapCost = 800;
+    int lightRangedFoodCost = Config.CLASSES.SCAVENGER.LIGHT_RANGED_FOOD_COST;
+    int lightRangedScrapCost = Config.CLASSES.SCAVENGER.LIGHT_RANGED_SCRAP_COST;
 
-    int heavyRangedFoodCost = 8;
-    int heavyRangedScrapCost = 1500;
+    int heavyRangedFoodCost = Config.CLASSES.SCAVENGER.HEAVY_RANGED_FOOD_COST;
+    int heavyRangedScrapCost = Config.CLASSES.SCAVENGER.HEAVY_RANGED_SCRAP_COST;
 
     bool server = false;
     bool isScavenging = false;
@@ -216,7 +216,7 @@ public class ScavengerClass : UnitBaseClass {
             resources.UseWrench();
 
             isUpgrading = true;
-            upgradeClassTime = 10;
+            upgradeClassTime = Config.CLASSES.SCAVENGER.ENGINEER_UPGRADE_TIME;
             maxTime = upgradeClassTime;
             upgradingClass = "Tinkerer";
             NotSelected();
@@ -268,7 +268,7 @@ public class ScavengerClass : UnitBaseClass {
             resources.UseMachete();
 
             isUpgrading = true;
-            upgradeClassTime = 5;
+            upgradeClassTime = Config.CLASSES.SCAVENGER.LIGHT_MELEE_UPGRADE_TIME;
             maxTime = upgradeClassTime;
             upgradingClass = "Marauder";
             NotSelected();
@@ -320,7 +320,7 @@ public class ScavengerClass : UnitBaseClass {
             resources.UseBattleAxe();
 
             isUpgrading = true;
-            upgradeClassTime = 8;
+            upgradeClassTime = Config.CLASSES.SCAVENGER.HEAVY_MELEE_UPGRADE_TIME;
             maxTime = upgradeClassTime;
             upgradingClass = "Bouncer";
             NotSelected();
@@ -371,7 +371,7 @@ public class ScavengerClass : UnitBaseClass {
             resources.UseNailGun();
 
             isUpgrading = true;
-            upgradeClassTime = 5;
+            upgradeClassTime = Config.CLASSES.SCAVENGER.LIGHT_RANGED_UPGRADE_TIME;
             maxTime = upgradeClassTime;
             upgradingClass = "Punk";
             NotSelected();
@@ -422,7 +422,7 @@ public class ScavengerClass : UnitBaseClass {
             resources.UseCrossbow();
 
             isUpgrading = true;
-            upgradeClassTime = 8;
+            upgradeClassTime = Config.CLASSES.SCAVENGER.HEAVY_RANGED_UPGRADE_TIME;
             maxTime = upgradeClassTime;
             upgradingClass = "HotShot";
             NotSelected();
