@@ -24,8 +24,7 @@ public class Config
     public class CYCLE
     {
         /// <summary>
-        /// This matches the private SECONDSPERTICK in CycleScript, which does not read this value.
-        /// Keep the two in step.
+        /// CycleScript's SECONDSPERTICK takes this value.
         /// </summary>
         public const float SECONDS_PER_TICK = 3;
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CycleScript : MonoBehaviour
 {
-    private const float SECONDSPERTICK = 3;
+    private const float SECONDSPERTICK = Config.CYCLE.SECONDS_PER_TICK;
     float timer;
 
     private void Start()

@@ -326,7 +326,7 @@ public class EngineerClass : UnitBaseClass {
 			buildCounter--;
 			// Elapsed time is snapped to 3 units per completed tick. For example, a machete (3
 			// ticks) after one tick gives 3 * (3 - 2) = 6.
-			buildCounterTime = 3 * (maxTime - buildCounter);
+			buildCounterTime = Config.CYCLE.SECONDS_PER_TICK * (maxTime - buildCounter);
 			// Stamina is held at 0 for every tick of the build, so the unit cannot act until the
 			// item is done.
 			stamina = 0;
@@ -358,7 +358,7 @@ public class EngineerClass : UnitBaseClass {
 		}
 		else if (isRepairing) {
 			repairCounter--;
-			repairCounterTime = 3 * (maxTime - repairCounter);
+			repairCounterTime = Config.CYCLE.SECONDS_PER_TICK * (maxTime - repairCounter);
 			
 			base.networkView.RPC("SetAnimation", RPCMode.AllBuffered, "scavengeloop");
 
@@ -391,7 +391,7 @@ public class EngineerClass : UnitBaseClass {
 	
 	public int GetMaxTime () {
 		// Each tick counts as 3 time units, so a 10-tick wrench reports 30.
-		return (int) (maxTime * 3.0f);
+		return (int) (maxTime * Config.CYCLE.SECONDS_PER_TICK);
 	}
 	
 	public float GetBuildTime () {

@@ -119,11 +119,11 @@ public class HomeBaseScript : MonoBehaviour
             victoryTimer--;
             // This shows the remaining ticks as seconds, at 3 seconds per tick. For example, 4
             // ticks shows as 12.
-            counterTimer = (float)victoryTimer * 3;
+            counterTimer = victoryTimer * Config.CYCLE.SECONDS_PER_TICK;
         }
         else
         {
-            victoryTimer = 5;
+            victoryTimer = Config.HOME_BASE.VICTORY_TIMER;
             counterTimer = 15;
         }
 
@@ -149,7 +149,7 @@ public class HomeBaseScript : MonoBehaviour
         }
         else
         {
-            victoryTimer = 5;
+            victoryTimer = Config.HOME_BASE.VICTORY_TIMER;
             counterTimer = 15;
         }
 

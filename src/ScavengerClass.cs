@@ -560,7 +560,7 @@ public class ScavengerClass : UnitBaseClass {
                 // Rebuilds the progress bar value from the building's remaining ticks, at 3
                 // seconds per tick: with maxTime 4 and 1 tick left, the timer reads 3 * (4 - 1) =
                 // 9, against GetMaxTime() of 12.
-                scavengeTimer = 3f * (maxTime - scavengeTime);
+                scavengeTimer = Config.CYCLE.SECONDS_PER_TICK * (maxTime - scavengeTime);
                 if (canScavenge.GetComponent<Building>().scavengerTimer == 0)
                 {
                     // Checked again after CycleTick, so loot is added only if the building has not
@@ -628,7 +628,7 @@ public class ScavengerClass : UnitBaseClass {
             upgradeClassTime--;
             // Same 3-seconds-per-tick scale as the scavenge bar: with maxTime 8 after three ticks
             // (upgradeClassTime 5), upgradeTimer is 3 * (8 - 5) = 9.
-            upgradeTimer = 3f * (maxTime - upgradeClassTime);
+            upgradeTimer = Config.CYCLE.SECONDS_PER_TICK * (maxTime - upgradeClassTime);
 
 
             // On the last tick the unit is replaced: the new class is spawned at this position,
@@ -694,7 +694,7 @@ public class ScavengerClass : UnitBaseClass {
     /// </summary>
     public int GetMaxTime()
     {
-        return (int)(maxTime * 3.0f);
+        return (int)(maxTime * Config.CYCLE.SECONDS_PER_TICK);
     }
 
     public float GetUpgradeTime()
