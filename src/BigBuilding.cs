@@ -7,8 +7,8 @@ public class BigBuilding : Building {
 
 	private int allyInBuilding = 0;
 	private int enemyInBuilding = 0;
-	public int constFood = 1;
-	public int constScrap = 1;
+	public int constFood = Config.BIG_BUILDING.BIG_BUILDING_CONST_FOOD;
+	public int constScrap = Config.BIG_BUILDING.BIG_BUILDING_CONST_SCRAP;
 	
 	public override void Scavenged(){
 		// Buffered so that players who connect later also receive the scavenged state.
@@ -29,13 +29,13 @@ public class BigBuilding : Building {
 			food = Random.Range (0,1);
 			scrap = Random.Range(500,1200);
 		}else{
-			constFood = 1;
+			constFood = Config.BIG_BUILDING.BIG_BUILDING_CONST_FOOD;
 			constScrap = 10;
 			// Food is 5..11 and scrap is 100..299.
 			food = Random.Range(5, 12);
 			scrap = Random.Range (100,300);
 		}
-		neededTime = 10;
+		neededTime = Config.BIG_BUILDING.BIG_BUILDING_REQUIRED_TIME;
 	}
 	
 	public void AddOccupied(GameObject temp){

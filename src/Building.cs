@@ -13,7 +13,7 @@ public class Building : MonoBehaviour {
 	public bool isScavenging;
 	public int scavengerTimer = 0;
 	public List<GameObject> occupied = new List<GameObject>(); 
-	public int neededTime = 3;
+	public int neededTime = Config.SMALL_BUILDING.SMALL_BUILDING_REQUIRED_TIME;
 	
 	public virtual void Scavenged(){
 		// Buffered RPC, so late joiners see the building as already scavenged.
@@ -37,8 +37,8 @@ public class Building : MonoBehaviour {
 	
 	public virtual void InitStart(){
 		// The integer Range excludes its upper bound, so food is 0..2 and scrap is 50..199.
-		food = Random.Range (0,3);
-		scrap = Random.Range(50,200);
+		food = Random.Range (Config.SMALL_BUILDING.SMALL_BUILDING_MIN_FOOD,Config.SMALL_BUILDING.SMALL_BUILDING_MAX_FOOD);
+		scrap = Random.Range(Config.SMALL_BUILDING.SMALL_BUILDING_MIN_SCRAP,Config.SMALL_BUILDING.SMALL_BUILDING_MAX_SCRAP);
 	}
 	
 	void FixedUpdate () {

@@ -18,7 +18,7 @@ public class LightClass : MonoBehaviour {
     public string player = string.Empty;
 
     private int lightMaxTime = 15;
-    public int sightRange = 8;
+    public int sightRange = Config.LIGHT.SIGHT_RANGE;
     #endregion
 
     // Update is called once per frame

@@ -8,14 +8,14 @@ public class MapGeneration : MonoBehaviour {
     Must have ability to spawn in a hexagon array
     */
     public GameObject tile;
-    private static int gridLength = 61;
-    private static int gridWidth = 45;
+    private static int gridLength = Config.MAP_GENERATION.GRID_LENGTH;
+    private static int gridWidth = Config.MAP_GENERATION.GRID_WIDTH;
     public bool hex = true;
     /// <summary>
     /// Second dimension is widened by gridLength/2 because row offsets shift columns by up to 30.
     /// </summary>
     public GameObject[,] hexGridV2 = new GameObject[gridLength, gridWidth+gridLength/2];
-    private float size = 1.5f;
+    private float size = Config.MAP_GENERATION.SIZE;
     private float SQRT_TEMP = Mathf.Sqrt(3);
     private float SQRT_ROTATION = Mathf.Sqrt(.5f);
     private bool finishedMap;

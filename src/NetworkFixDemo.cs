@@ -18,9 +18,9 @@ public class NetworkFixDemo : MonoBehaviour {
 	
 	private bool			isServer;
 	
-	public  string		IP = "127.0.0.1";
-	public	string		portString = "25002";
-	public  int	 		port = 25002;
+	public  string		IP = Config.NETWORK.IP;
+	public	string		portString = Config.NETWORK.PORT_STRING;
+	public  int	 		port = Config.NETWORK.PORT;
 
 	// Use this for initialization
 	void Start () {

@@ -15,14 +15,14 @@ public class ResourcesScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		foodCount = 100;
+		foodCount = Config.RESOURCES.RESOURCES_FOOD_COUNT;
 		// Starting stock: 100 food, 5000 scrap and one wrench.
-		scrapCount = 5000;
-		macheteCount = 0;
-		nailGunCount = 0;
-		battleAxeCount = 0;
-		wrenchCount = 1;
-		crossbowCount = 0;
+		scrapCount = Config.RESOURCES.RESOURCES_SCRAP_COUNT;
+		macheteCount = Config.RESOURCES.RESOURCES_MACHETE_COUNT;
+		nailGunCount = Config.RESOURCES.RESOURCES_NAILGUN_COUNT;
+		battleAxeCount = Config.RESOURCES.RESOURCES_BATTLEAXE_COUNT;
+		wrenchCount = Config.RESOURCES.RESOURCES_WRENCH_COUNT;
+		crossbowCount = Config.RESOURCES.RESOURCES_CROSSBOW_COUNT;
 	}
 
 	public void AddFood(int food)
