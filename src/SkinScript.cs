@@ -852,7 +852,7 @@ public class SkinScript : MonoBehaviour {
                     // stamina is exactly 8. Otherwise the same button is drawn as inert and
                     // covered by "Progress" to look disabled. The shown counts lag the real counts
                     // during gain animations.
-                    if (scrap >= 500 && food >= 5 && machete >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 8)
+                    if (scrap >= Config.CLASSES.SCAVENGER.LIGHT_MELEE_SCRAP_COST && food >= Config.CLASSES.SCAVENGER.LIGHT_MELEE_FOOD_COST && machete >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.SCAVENGER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(leftButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Marauder"), "MarauderBtn"))
 					{
@@ -876,7 +876,7 @@ public class SkinScript : MonoBehaviour {
                     }
 
                     // The Punk upgrade needs a nail gun and uses ability 5.
-                    if (scrap >= 800 && food >= 5 && nailGun >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 8)
+                    if (scrap >= Config.CLASSES.SCAVENGER.LIGHT_RANGED_SCRAP_COST && food >= Config.CLASSES.SCAVENGER.LIGHT_RANGED_FOOD_COST && nailGun >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.SCAVENGER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Punk"), "PunkBtn"))
 					{
@@ -899,7 +899,7 @@ public class SkinScript : MonoBehaviour {
 
                     // The Bouncer upgrade needs a stomp sign, counted through GetBattleAxeCount,
                     // and uses ability 4.
-                    if (scrap >= 1200 && food >= 8 && stompSign >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 8)
+                    if (scrap >= Config.CLASSES.SCAVENGER.HEAVY_MELEE_SCRAP_COST && food >= Config.CLASSES.SCAVENGER.HEAVY_MELEE_FOOD_COST && stompSign >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.SCAVENGER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(rightButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Bouncer"), "BouncerBtn"))
 					{
@@ -920,7 +920,7 @@ public class SkinScript : MonoBehaviour {
                     }
 
                     // The HotShot upgrade needs a crossbow and uses ability 6.
-                    if (scrap >= 1500 && food >= 8 && crossbow >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 8)
+                    if (scrap >= Config.CLASSES.SCAVENGER.HEAVY_RANGED_SCRAP_COST && food >= Config.CLASSES.SCAVENGER.HEAVY_RANGED_FOOD_COST && crossbow >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.SCAVENGER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(leftButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "HotShot"), "HotShotBtn"))
 					{
@@ -941,7 +941,7 @@ public class SkinScript : MonoBehaviour {
                     }
 
                     // The Tinkerer upgrade needs a toolbox and uses ability 2.
-                    if (scrap >= 2000 && food >= 10 && toolBox >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 8)
+                    if (scrap >= Config.CLASSES.SCAVENGER.ENGINEER_SCRAP_COST && food >= Config.CLASSES.SCAVENGER.ENGINEER_FOOD_COST && toolBox >= 1 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.SCAVENGER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Tinkerer"), "TinkererBtn"))
 					{
@@ -1014,7 +1014,7 @@ public class SkinScript : MonoBehaviour {
                     // Craft buttons need the scrap cost and stamina of exactly 12. For the
                     // Tinkerer the indices are 2 toolbox, 3 machete, 4 stompsign, 5 nailgun and 6
                     // crossbow.
-                    if (scrap >= 500 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= Config.CLASSES.ENGINEER.MACHETE_COST && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(leftButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Machete"), "MacheteBtn"))
 					{
@@ -1034,7 +1034,7 @@ public class SkinScript : MonoBehaviour {
                         GUI.Button(new Rect(leftButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), string.Empty, "Progress");
                     }
 
-                    if (scrap >= 600 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= Config.CLASSES.ENGINEER.NAILGUN_COST && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "NailGun"), "NailGunBtn"))
 					{
@@ -1053,7 +1053,7 @@ public class SkinScript : MonoBehaviour {
                         GUI.Button(new Rect(middleButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), string.Empty, "Progress");
                     }
                     // StompSign gates on 1200 scrap, the same figure as its tooltip.
-                    if (scrap >= 1200 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= Config.CLASSES.ENGINEER.BATTLE_AXE_COST && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(rightButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "StompSign"), "StompSignBtn"))
 					{
@@ -1072,7 +1072,7 @@ public class SkinScript : MonoBehaviour {
                         GUI.Button(new Rect(rightButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), string.Empty, "Progress");
                     }
 
-                    if (scrap >= 1000 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= Config.CLASSES.ENGINEER.CROSSBOW_COST && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(leftButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "CrossBow"), "CrossBowBtn"))
 					{
@@ -1091,7 +1091,7 @@ public class SkinScript : MonoBehaviour {
                         GUI.Button(new Rect(leftButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), string.Empty, "Progress");
                     }
 
-                    if (scrap >= 2000 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= Config.CLASSES.ENGINEER.WRENCH_COST && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, middleButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "ToolBox"), "ToolBoxBtn"))
 					{
@@ -1124,7 +1124,7 @@ public class SkinScript : MonoBehaviour {
 				{
                     // Both the On and Off buttons run abilities[1], so that single ability is
                     // expected to toggle the light. On also needs at least 3 scrap; Off does not.
-                    if (scrap >= 3 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (scrap >= 3 && playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(leftButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "On"), "OnBtn"))
 					{
@@ -1145,7 +1145,7 @@ public class SkinScript : MonoBehaviour {
                     }
 
                     // Off has no scrap requirement, only stamina of exactly 12.
-                    if (playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == 12)
+                    if (playerUnit.GetComponent<UnitBaseClass>().GetCurrentStamina() == Config.CLASSES.ENGINEER.STAMINA_TOTAL)
                     {
 					if (GUI.Button(new Rect(middleButtonPosHorizontal, topButtonPosVertical, buttonWidth, buttonHeight), new GUIContent(string.Empty, "Off"), "OffBtn"))
 					{
