@@ -44,8 +44,8 @@ public class CameraMove : MonoBehaviour {
 
 		// Pan speed scales with the window against 1024 x 768. On a 1024-pixel-wide screen (1022
 		// here), this gives 37.5 * 1022 / 1024, about 37.4 units per second.
-		speedX = (37.5f) * ((float) windowWidth / (float) WINDOW_WIDTH);
-		speedY = (37.5f) * ((float) windowHeight / (float) WINDOW_HEIGHT);
+		speedX = (DEFAULT_SPEED * SPEED_MODIFIER) * ((float) windowWidth / WINDOW_WIDTH);
+		speedY = (DEFAULT_SPEED * SPEED_MODIFIER) * ((float) windowHeight / WINDOW_HEIGHT);
 	}
 	
 	/// <summary>
@@ -63,7 +63,7 @@ public class CameraMove : MonoBehaviour {
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.x > (Screen.width - SCREEN_BOUNDS) 
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.x < ((float)MAX_SCREEN_X)) {
+		    && gameObject.transform.position.x < MAX_SCREEN_X) {
 			//move the camera on its x axis
 			transform.Translate (Vector3.right * speedX * Time.deltaTime, Space.World);
 		}
@@ -81,14 +81,14 @@ public class CameraMove : MonoBehaviour {
 		//if mouse position in within the bounds set by the class variables
 		if (Input.mousePosition.y > (Screen.height - SCREEN_BOUNDS)
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
-		    && gameObject.transform.position.z < (float)MAX_SCREEN_Y)
+		    && gameObject.transform.position.z < MAX_SCREEN_Y)
 		{
 			// Forward and back panning move along world z, between -(100 / 10) = -10 and 100.
 			transform.Translate (Vector3.forward * speedY * Time.deltaTime, Space.World);
 		}
 
 		//if mouse position in within the bounds set by the class variables
-		if (Input.mousePosition.y < 20
+		if (Input.mousePosition.y < SCREEN_BOUNDS
 		    //and if the camera hasn't traveled too far in the direction that they are trying to move from here
 		    && gameObject.transform.position.z > -1 * (MAX_SCREEN_Y / 10))
 		{
