@@ -38,15 +38,13 @@ public class HealthBars : MonoBehaviour {
             float totalScale = tribeMember.GetComponent<UnitBaseClass>().GetTotalStamina();
             // Bar width is the current over total ratio times fullScale: 30 of 60 stamina on a
             // 2-wide bar gives 1.
-            float scaler = (float)(curScale / totalScale);
-            Vector3 tmp = new Vector3((float)(fullScale * scaler), staminaBar.localScale.y, staminaBar.localScale.z);
-            staminaBar.localScale = tmp;
+            float scaler = curScale / totalScale;
+            staminaBar.localScale = new Vector3(fullScale * scaler, staminaBar.localScale.y, staminaBar.localScale.z);
 
             curScale = tribeMember.GetComponent<UnitBaseClass>().GetCurrentHealth();
             totalScale = tribeMember.GetComponent<UnitBaseClass>().GetTotalHealth();
-            scaler = (float)(curScale / totalScale);
-            tmp = new Vector3((float)(fullScale * scaler), healthBar.localScale.y, healthBar.localScale.z);
-            healthBar.localScale = tmp;
+            scaler = curScale / totalScale;
+            healthBar.localScale = new Vector3(fullScale * scaler, healthBar.localScale.y, healthBar.localScale.z);
 
         }
         catch
