@@ -230,7 +230,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		// Number of rings the unit can reach. Each tile costs movementCost, plus 1 more while
 		// lowHealth is 1. For example, stamina 10, movementCost 2 and lowHealth 1 give 10 / 3 = 3
 		// rings. The divisor must not be zero.
-		int movementDistance = stamina / (movementCost + lowHealth * 1);
+		int movementDistance = stamina / (movementCost + lowHealth);
 
 		// tileAmount is the loop bound and is raised to the size of tileDepth after each tile, so
 		// the loop keeps running over tiles appended to it during the flood.
@@ -771,11 +771,11 @@ public abstract class UnitBaseClass : MonoBehaviour {
 	//PARAMETERS: Distance from player's current location to where the user wishes to move to
 	public bool CanMove(int distance)
 	{
-		if(stamina >= (movementCost + lowHealth * 1) * distance)
+		if(stamina >= (movementCost + lowHealth) * distance)
 		{
 			if(staminaCost)
 			{
-				stamina -= (movementCost + lowHealth  * 1) * distance;
+				stamina -= (movementCost + lowHealth) * distance;
 			}
 			return true;
 		}
@@ -1476,7 +1476,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		health -= damage;
 		// Switches both hit emitters on; the Invoke after it switches them off again 0.5 seconds
 		// later.
-		disableParticleEffects ();
+		enableParticleEffects ();
 		Invoke ("disableParticles", 0.5f);
 		networkView.RPC ("NetworkPlaySound", RPCMode.AllBuffered, "Wrench");
 		networkView.RPC ("SetAnimation", RPCMode.AllBuffered, "takedamage");
@@ -1488,7 +1488,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		networkView.RPC ("NetworkDamaged", RPCMode.OthersBuffered, damage);
 	}
 
-	private void disableParticleEffects()
+	private void enableParticleEffects()
 	{
 		particleHitEffect.transform.GetChild (0).GetComponent<ParticleEmitter> ().enabled = true;
 		particleHitEffect.transform.GetChild (1).GetComponent<ParticleEmitter> ().enabled = true;
@@ -2333,17 +2333,17 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		if (Network.peerType == NetworkPeerType.Server && tag != "PlayerOne")
 		{	
 			Cursor.SetCursor(cursorTexture, new Vector2(0,0), CursorMode.Auto);
-			GameObject[] peerType;
+			GameObject[] playerUnits;
 			if(Network.peerType == NetworkPeerType.Server)
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerOne");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerOne");
 			}
 			else
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerTwo");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerTwo");
 			}
 			
-			foreach (GameObject obj in peerType) 
+			foreach (GameObject obj in playerUnits) 
 			{
 				if (obj.GetComponent<UnitBaseClass>().GetSelected())
 				{				
@@ -2363,17 +2363,17 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		else if(Network.peerType != NetworkPeerType.Server && tag != "PlayerTwo")
 		{
 			Cursor.SetCursor(cursorTexture, new Vector2(0,0), CursorMode.Auto);
-			GameObject[] peerType;
+			GameObject[] playerUnits;
 			if(Network.peerType == NetworkPeerType.Server)
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerOne");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerOne");
 			}
 			else
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerTwo");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerTwo");
 			}
 			
-			foreach (GameObject obj in peerType) 
+			foreach (GameObject obj in playerUnits) 
 			{
 				if (obj.GetComponent<UnitBaseClass>().GetSelected())
 				{				
@@ -2399,17 +2399,17 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		if (Network.peerType == NetworkPeerType.Server && tag != "PlayerOne")
 		{
 			Cursor.SetCursor(null, new Vector2(0,0), CursorMode.Auto);
-			GameObject[] peerType;
+			GameObject[] playerUnits;
 			if(Network.peerType == NetworkPeerType.Server)
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerOne");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerOne");
 			}
 			else
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerTwo");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerTwo");
 			}
 			
-			foreach (GameObject obj in peerType) 
+			foreach (GameObject obj in playerUnits) 
 			{
 				if (obj.GetComponent<UnitBaseClass>().GetSelected())
 				{
@@ -2424,17 +2424,17 @@ public abstract class UnitBaseClass : MonoBehaviour {
 		else if(Network.peerType != NetworkPeerType.Server && tag != "PlayerTwo")
 		{
 			Cursor.SetCursor(null, new Vector2(0,0), CursorMode.Auto);
-			GameObject[] peerType;
+			GameObject[] playerUnits;
 			if(Network.peerType == NetworkPeerType.Server)
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerOne");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerOne");
 			}
 			else
 			{
-				peerType = GameObject.FindGameObjectsWithTag("PlayerTwo");
+				playerUnits = GameObject.FindGameObjectsWithTag("PlayerTwo");
 			}
 			
-			foreach (GameObject obj in peerType) 
+			foreach (GameObject obj in playerUnits) 
 			{
 				if (obj.GetComponent<UnitBaseClass>().GetSelected())
 				{
