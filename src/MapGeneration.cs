@@ -66,7 +66,7 @@ public class MapGeneration : MonoBehaviour {
             // Columns run zero..zero+44, and the layout character is read at h-zero.
             for(int h = zero; h < gridWidth + zero; h++) {
                 bool lampFound = false;
-                char firstLine = lines[k][h-zero];
+                char cell = lines[k][h-zero];
                 bool playerOneBase = false;
                 bool playerTwoBase = false;
                 
@@ -87,12 +87,12 @@ public class MapGeneration : MonoBehaviour {
                 gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().movementAway = 0;
                 gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().attackPercentage = 0;
 
-                if(firstLine == 'x' || firstLine == 'l') {
+                if(cell == 'x' || cell == 'l') {
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().activeTile = false;
                     // Walls and lamp cells are inactive and non-walkable.
                     walk = false;
                     //Create Tile Inaccessible Wall
-                } else if (firstLine != 'b' || firstLine != 'o') {
+                } else if (cell != 'b' || cell != 'o') {
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().activeTile = true;
                     walk = true;
                     // Each active cell has a 5 in 1000 chance of a random survivor.
@@ -102,26 +102,26 @@ public class MapGeneration : MonoBehaviour {
                     }
                 }
 
-                if(firstLine == '1') {
+                if(cell == '1') {
                     //Player Base 1
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().playerOneBaseTile = true;
                     playerOneBase = true;
                     GameObject temp = (GameObject)Network.Instantiate(Resources.Load("Base"), new Vector3(tempHigh + (k * (0.75f * size)), 0, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 1, 0, 0), 0);
                     // Subtracting 48 turns the digit character into team number 1 or 2.
-                    temp.GetComponent<HomeBaseScript>().SetTeam(firstLine - 48, k, h);
-                } else if (firstLine == '2') {
+                    temp.GetComponent<HomeBaseScript>().SetTeam(cell - 48, k, h);
+                } else if (cell == '2') {
                     //Player Base 2
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().playerTwoBaseTile = true;
                     playerTwoBase = true;
                     GameObject temp = (GameObject)Network.Instantiate(Resources.Load("Base"), new Vector3(tempHigh + (k * (0.75f * size)), 0, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 1, 0, 0), 0);
-                    temp.GetComponent<HomeBaseScript>().SetTeam(firstLine - 48, k, h);
-                } else if (firstLine == 'b') {
+                    temp.GetComponent<HomeBaseScript>().SetTeam(cell - 48, k, h);
+                } else if (cell == 'b') {
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().playerOneBaseTile = true;
                     playerOneBase = true;
-                } else if (firstLine == 'o') {
+                } else if (cell == 'o') {
                     gridTile.transform.FindChild("HexTile").GetComponent<TileInfo>().playerTwoBaseTile = true;
                     playerTwoBase = true;
-                } else if (firstLine == 'l') {
+                } else if (cell == 'l') {
                     GameObject[] lights;
                     GameObject light2 = null;
                     lights = GameObject.FindGameObjectsWithTag("Light");
@@ -146,10 +146,10 @@ public class MapGeneration : MonoBehaviour {
 
                         }
                     }
-                } else if (firstLine == 'r') {
+                } else if (cell == 'r') {
                     GameObject survivor = (GameObject)Network.Instantiate(Resources.Load("Survivor"), new Vector3(tempHigh + (k * (0.75f * size)), 0, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 1, 0, 0), 0);
                     survivor.GetComponent<SurvivorScript>().NetworkUpdateLocation(k, h);
-                } else if (firstLine == 'n' || firstLine == 's' || firstLine == 'e' || firstLine == 'w') {
+                } else if (cell == 'n' || cell == 's' || cell == 'e' || cell == 'w') {
                     int randomNum = UnityEngine.Random.Range(0, 100);
                     string type = String.Empty;
                     // 0-25 Apartment, 26-75 WarHome, 76-99 FlatRoof.
@@ -162,7 +162,7 @@ public class MapGeneration : MonoBehaviour {
                     }
                     // Case letter picks one of four facings; e and w use a quarter turn via
                     // sqrt(0.5).
-                    switch (firstLine) {
+                    switch (cell) {
                         case 'n':
                             GameObject building = (GameObject)Network.Instantiate(Resources.Load("Building/" + type), new Vector3(tempHigh + (k * (0.75f * size)), 0, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 1, 0, 0), 0);
                             break;
@@ -178,7 +178,7 @@ public class MapGeneration : MonoBehaviour {
                         default:
                             break;
                     }
-                } else if (firstLine == 'N' || firstLine == 'S' || firstLine == 'E' || firstLine == 'W') {
+                } else if (cell == 'N' || cell == 'S' || cell == 'E' || cell == 'W') {
                     int randomNum = UnityEngine.Random.Range(0, 100);
                     string type = String.Empty;
                     // 0-33 Grocery, 34-66 JunkYard, 67-99 QMart.
@@ -190,7 +190,7 @@ public class MapGeneration : MonoBehaviour {
                         type = "QMart";
                     }
                     GameObject building;
-                    switch(firstLine) {
+                    switch(cell) {
                         case 'N':
                             building = (GameObject)Network.Instantiate(Resources.Load("BigBuilding/" + type), new Vector3(tempHigh + (k * (0.75f * size)), 0, tempLow + ((h - zero) * (size + size / 2))), new Quaternion(0, 1, 0, 0), 0);
                             break;
