@@ -71,10 +71,10 @@ public class WinningConditions : MonoBehaviour {
 			// Win checks wait until a PlayerTwo unit exists, otherwise an empty opponent list
 			// would end the game at once.
 			if (!gameStart) {
-				GameObject[] fire = GameObject.FindGameObjectsWithTag ("PlayerTwo");
-				if (fire.Length != 0) {
-					fire = GameObject.FindGameObjectsWithTag ("PlayerTwo");
-					if (fire.Length != 0) {
+				GameObject[] playerTwoUnits = GameObject.FindGameObjectsWithTag ("PlayerTwo");
+				if (playerTwoUnits.Length != 0) {
+					playerTwoUnits = GameObject.FindGameObjectsWithTag ("PlayerTwo");
+					if (playerTwoUnits.Length != 0) {
 						gameStart = true;
 					}
 				}
