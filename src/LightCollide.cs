@@ -44,8 +44,8 @@ public class LightCollide : MonoBehaviour {
 
             // Tiles are named "row column", so the lamp's location finds the tile whose attack
             // percentage is shown.
-            GameObject t1 = GameObject.Find(locationX + " " + locationY);
-            tempAttack = (int)t1.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
+            GameObject tile = GameObject.Find(locationX + " " + locationY);
+            tempAttack = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
             string percentage = tempAttack.ToString();
             percentage += "%";
             textMesh.text = percentage;
@@ -70,8 +70,8 @@ public class LightCollide : MonoBehaviour {
             int locationX = transform.parent.GetComponent<LightClass>().locationX;
             int locationY = transform.parent.GetComponent<LightClass>().locationY;
 
-            GameObject t1 = GameObject.Find(locationX + " " + locationY);
-            tempAttack = (int)t1.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
+            GameObject tile = GameObject.Find(locationX + " " + locationY);
+            tempAttack = (int)tile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
             string percentage = tempAttack.ToString();
             percentage += "%";
             textMesh.text = percentage;

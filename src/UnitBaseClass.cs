@@ -2351,9 +2351,9 @@ public abstract class UnitBaseClass : MonoBehaviour {
 					obj.GetComponent<UnitBaseClass>().DisplayAttackGrid();
 				}
 			}
-			int tempA = gameObject.GetComponent<UnitBaseClass>().locationX;
-			int tempB = gameObject.GetComponent<UnitBaseClass>().locationY;
-			GameObject selectedTile = GameObject.Find(tempA + " " + tempB);
+			int tileX = gameObject.GetComponent<UnitBaseClass>().locationX;
+			int tileY = gameObject.GetComponent<UnitBaseClass>().locationY;
+			GameObject selectedTile = GameObject.Find(tileX + " " + tileY);
 			testPercentage = (int)selectedTile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
 			string testPercentageText = testPercentage.ToString();
 			testPercentageText += "%";
@@ -2381,9 +2381,9 @@ public abstract class UnitBaseClass : MonoBehaviour {
 					obj.GetComponent<UnitBaseClass>().DisplayAttackGrid();
 				}
 			}
-			int tempA = gameObject.GetComponent<UnitBaseClass>().locationX;
-			int tempB = gameObject.GetComponent<UnitBaseClass>().locationY;
-			GameObject selectedTile = GameObject.Find(tempA + " " + tempB);
+			int tileX = gameObject.GetComponent<UnitBaseClass>().locationX;
+			int tileY = gameObject.GetComponent<UnitBaseClass>().locationY;
+			GameObject selectedTile = GameObject.Find(tileX + " " + tileY);
 			testPercentage = (int)selectedTile.transform.GetChild(0).GetComponent<TileInfo>().attackPercentage;
 			string testPercentageText = testPercentage.ToString();
 			testPercentageText += "%";
