@@ -651,7 +651,7 @@ public class SkinScript : MonoBehaviour {
 
                         // If maxHealth is 0, the float division gives Infinity or NaN rather than
                         // throwing an exception.
-                        float percentHealth =  ((float)currentHealth / (float)maxHealth);
+                        float percentHealth =  ((float)currentHealth / maxHealth);
 
 						// The highlight is drawn before the portrait button, so the button is
 						// painted over it and only the rim is visible. The offset of 1.5 centres
@@ -714,12 +714,12 @@ public class SkinScript : MonoBehaviour {
 						}
 
                             //STAMINA
-                            GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)currentStamina / (float)maxStamina), portH), string.Empty, "Stamina");
+                            GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)currentStamina / maxStamina), portH), string.Empty, "Stamina");
 						    GUI.Box(new Rect(relativePortModifier[i], stamina1Y, portW, barHeight), currentStamina.ToString() + " / " + maxStamina.ToString(), "StamText");
 
 						    //END STAMINA
 						    //HEALTH
-						    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)currentHealth / (float)maxHealth), portH), string.Empty, "Health");
+						    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)currentHealth / maxHealth), portH), string.Empty, "Health");
 						    GUI.Box(new Rect(relativePortModifier[i], health1Y, portW, barHeight), currentHealth.ToString() + " / " + maxHealth.ToString(), "HealthText");
 
 						    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW, portH), NotNeeded, "PortriatOverlay");
@@ -732,23 +732,23 @@ public class SkinScript : MonoBehaviour {
 							    // upgrading.
 							    if (memberList[i].GetComponent<ScavengerClass>().GetScavenging() == true)
 							    {
-								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)memberList[i].GetComponent<ScavengerClass>().GetScavengeTime() / (float)memberList[i].GetComponent<ScavengerClass>().GetMaxTime()), portH), string.Empty, "Progress");
+								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * (memberList[i].GetComponent<ScavengerClass>().GetScavengeTime() / memberList[i].GetComponent<ScavengerClass>().GetMaxTime()), portH), string.Empty, "Progress");
 							    }
 							    else if (memberList[i].GetComponent<ScavengerClass>().GetUpgrading() == true)
 							    {
-								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)memberList[i].GetComponent<ScavengerClass>().GetUpgradeTime() / (float)memberList[i].GetComponent<ScavengerClass>().GetMaxTime()), portH), string.Empty, "Progress");
+								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * (memberList[i].GetComponent<ScavengerClass>().GetUpgradeTime() / memberList[i].GetComponent<ScavengerClass>().GetMaxTime()), portH), string.Empty, "Progress");
 							    }
 						    }
 						    else if (memberList[i].transform.name == "Tinkerer(Clone)")
 						    {
 							    if (memberList[i].GetComponent<EngineerClass>().GetCrafting() == true)
 							    {
-								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)memberList[i].GetComponent<EngineerClass>().GetBuildTime() / (float)memberList[i].GetComponent<EngineerClass>().GetMaxTime()), portH), string.Empty, "Progress");
+								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * (memberList[i].GetComponent<EngineerClass>().GetBuildTime() / memberList[i].GetComponent<EngineerClass>().GetMaxTime()), portH), string.Empty, "Progress");
 							    }
 							    else if (memberList[i].GetComponent<EngineerClass>().GetRepairing() == true)
 							    {
 								    // Repair progress uses its own maximum, not the crafting one.
-								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * ((float)memberList[i].GetComponent<EngineerClass>().GetRepairTime() / (float)memberList[i].GetComponent<EngineerClass>().GetMaxRepairTime()), portH), string.Empty, "Progress");
+								    GUI.Box(new Rect(relativePortModifier[i], port1PosVertical, portW * (memberList[i].GetComponent<EngineerClass>().GetRepairTime() / memberList[i].GetComponent<EngineerClass>().GetMaxRepairTime()), portH), string.Empty, "Progress");
 							    }
 						    }
 					    }//End 1st Row Portriats
@@ -761,9 +761,9 @@ public class SkinScript : MonoBehaviour {
 
 						    //Health and Stamina
 						    //STAMINA
-						    GUI.Box(new Rect(relativePortModifier[i - 10], port2PosVertical, portW * ((float)currentStamina / (float)maxStamina), portH), currentStamina.ToString() + " / " + maxStamina.ToString(), "Stamina");
+						    GUI.Box(new Rect(relativePortModifier[i - 10], port2PosVertical, portW * ((float)currentStamina / maxStamina), portH), currentStamina.ToString() + " / " + maxStamina.ToString(), "Stamina");
 						    //HEALTH
-						    GUI.Box(new Rect(relativePortModifier[i - 10], port2PosVertical, portW * ((float)currentHealth / (float)maxHealth), portH), currentHealth.ToString() + " / " + maxHealth.ToString(), "Health");
+						    GUI.Box(new Rect(relativePortModifier[i - 10], port2PosVertical, portW * ((float)currentHealth / maxHealth), portH), currentHealth.ToString() + " / " + maxHealth.ToString(), "Health");
 						    GUI.Box(new Rect(relativePortModifier[i - 10], port2PosVertical, portW, portH), NotNeeded, "PortriatOverlay");
 					    }
 
