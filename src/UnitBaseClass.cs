@@ -1200,7 +1200,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 						// 1, 50 at j = 2 and 0 beyond. A unit with 80 loses 10 per step from j =
 						// 3: j = 2 gives 90, j = 3 gives 80 and j = 5 gives 60. Any other
 						// attackPercentage leaves 0.
-						switch((int)attackPercentage)
+						switch(attackPercentage)
 						{
 						case 90:
 							if(j == 1)
@@ -1237,7 +1237,7 @@ public abstract class UnitBaseClass : MonoBehaviour {
 							{
 									//Set the Attack Percentage per space so that it shows the skillbased on the chart.
 									int percentage = 0;
-									switch((int)attackPercentage)
+									switch(attackPercentage)
 									{
 									case 90:
 										if(j == 1)
